@@ -1,0 +1,1028 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace PSP_SAVEDATA_BANK
+{
+	public partial class MainForm : Form
+	{
+		/// <summary>
+		/// ＰＳＰのリストビューのバージョン情報プロパティーを表示するフォームを開く
+		/// </summary>
+		private void OpenVersionInfoPropertiesFormOnPspListView()
+		{
+			// Properties open for exactly one selected save; with none or several selected nothing
+			// happens.
+			if (pspListView.SelectedItems.Count == 1)
+			{
+				SaveData selectedSD = (SaveData)(pspListView.SelectedItems[0].Tag);
+				VerPropertiesForm propForm = new VerPropertiesForm();
+				propForm.Userdata = userdata;
+				propForm.Sdm = sdm;
+				propForm.Sd = selectedSD;
+				propForm.DriveStr = (string)driveSComboBox.SelectedItem;
+				if (propForm.ShowDialog() == DialogResult.OK)
+				{
+					// The card list is rebuilt only when the dialog was confirmed and reports a
+					// change, so a cancelled dialog leaves the list as it was.
+					if (propForm.IsUpdatedTag || propForm.IsUpdated)
+					{
+						ReSetPspListView();
+					}
+				}
+				propForm.Dispose();
+				GC.Collect();
+			}
+		}
+
+		/// <summary>
+		/// PSPのリストビューでダブルクリックしたときに バージョン情報のプロパティを開く
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void pspListView_DoubleClick(object sender, EventArgs e)
+		{
+			OpenVersionInfoPropertiesFormOnPspListView();
+		}
+
+		/// <summary>
+		/// PSP表示をタイル表示にする
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void tilePspMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Tile);
+		}
+
+		/// <summary>
+		/// PSP表示をサムネイル表示にする
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void thumbPspMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.LargeIcon);
+		}
+
+		/// <summary>
+		/// PSP表示を詳細表示にする
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void detailPspMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Details);
+		}
+
+		/// <summary>
+		/// PSPリストの並べ替え
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void sortTitlePspMenuItem_Click(object sender, EventArgs e)
+		{
+			SortPspListView(0);
+		}
+
+		/// <summary>
+		/// PSPリストの並べ替え
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void sortDatePspMenuItem_Click(object sender, EventArgs e)
+		{
+			SortPspListView(1);
+		}
+
+		/// <summary>
+		/// PSPリストの並べ替え
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void sortSizePspMenuItem_Click(object sender, EventArgs e)
+		{
+			SortPspListView(2);
+		}
+
+		/// <summary>
+		/// PSPリストの並べ替え
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void sortInfoPspMenuItem_Click(object sender, EventArgs e)
+		{
+			SortPspListView(3);
+		}
+
+		/// <summary>
+		/// PSPリストの並べ替え
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void sortDescPspMenuItem_Click(object sender, EventArgs e)
+		{
+			SortPspListView(4);
+		}
+
+		/// <summary>
+		/// PSPリストのすべてを選択する
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void allSelectPspMenuItem_Click(object sender, EventArgs e)
+		{
+			AllSelectItems(pspListView);
+		}
+
+		/// <summary>
+		/// PSPのセーブデータフォルダを開く
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void openFolderPspMenuItem_Click(object sender, EventArgs e)
+		{
+			if (driveSComboBox.SelectedIndex >= 0)
+			{
+				// The drive text is joined without adding a separator, so it has to end in one:
+				// "E:\" gives "E:\PSP\SAVEDATA\".
+				string folder = (string)driveSComboBox.SelectedItem + "PSP\\SAVEDATA\\";
+				System.Diagnostics.Process.Start(folder);
+			}
+		}
+
+
+		/// <summary>
+		/// PSPにセーブデータをコピー
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void fileToPSPTSButton_Click(object sender, EventArgs e)
+		{
+			CopySaveDataToPsp();
+		}
+
+		/// <summary>
+		/// PSPにセーブデータをコピー
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void toPspVerMenuItem_Click(object sender, EventArgs e)
+		{
+			CopySaveDataToPsp();
+		}
+
+		/// <summary>
+		/// リストビューで選択されているバージョン情報のセーブデータを PSPにコピーするメソッド
+		/// </summary>
+		private void CopySaveDataToPsp()
+		{
+			if (listView.SelectedItems.Count > 0)
+			{
+				// One version per selected row, in selection order, each resolved through sdm.
+				VersionInfo[] verList = new VersionInfo[listView.SelectedItems.Count];
+				for (int i = 0; i < listView.SelectedItems.Count; i++)
+				{
+					verList[i] = ((SaveData)listView.SelectedItems[i].Tag).GetVersionInfo(sdm, false);
+				}
+				CopySaveDataToPsp(verList);
+			}
+		}
+
+		/// <summary>
+		/// 引数のバージョン情報のセーブデータを PSPにコピーするメソッド
+		/// </summary>
+		/// <param name="verList">コピーするバージョン情報のリストObject</param>
+		private void CopySaveDataToPsp(VersionInfo[] verList)
+		{
+			// An empty list copies nothing and shows no dialog.
+			if (verList.Length > 0)
+			{
+				string drive = (string)driveSComboBox.SelectedItem;
+				string psDir = drive + @"PSP\SAVEDATA\";
+				SortedList fileCopyList = new SortedList();
+				foreach (VersionInfo vi in verList)
+				{
+					SaveData sd = new SaveData(vi);
+					// Confirmation is asked only when a folder of that name already exists on the
+					// card. Answering No skips just this save, and the loop goes on with the rest.
+					if (System.IO.Directory.Exists(psDir + vi.SaveData.FolderName))
+					{
+						if (Utils.ShowFormattedConfirmMessage(
+							"OneSdOverWriteConfirmMsg", sd.Title) == DialogResult.No)
+						{
+							continue;
+						}
+					}
+					// Saves taken from the card are stored under "backup" and imported ones under
+					// "import", so the source is DataRoot + "\backup\" + DataPathSubStr or
+					// DataRoot + "\import\" + DataPathSubStr.
+					string tmpDirPath = userdata.DataRoot +
+						(sd.FromPSP ? @"\backup\" : @"\import\") + sd.DataPathSubStr;
+					// Keys are source folders, so the list is held in source-path order. Two
+					// versions with the same source path make Add throw, and then no copy starts.
+					fileCopyList.Add(tmpDirPath, psDir + sd.SaveDataIDstr);
+				}
+				{
+					// Even when every save was skipped, the progress dialog still runs, with an
+					// empty list.
+					BGWorkerBase sdcBGWorker =
+						new SaveDataCopyBGWorker(Utils.MsgRM.GetString("OneSdCopyProgressMsg"),
+						fileCopyList);
+					{
+						ProgressForm pForm = new ProgressForm();
+						pForm.BGWorkObj = sdcBGWorker;
+						// Any result other than OK shows the error and returns before the card
+						// list is reloaded.
+						if (pForm.ShowDialog() != DialogResult.OK)
+						{
+							Utils.ShowErrorMessageRes("OneSdCopyErrorMsg");
+							return;
+						}
+						pForm.Dispose();
+						ReSetPspListView();
+					}
+				}
+			}
+
+		}
+
+		private void searchTSButton_Click(object sender, EventArgs e)
+		{
+			OpenSearchForm();
+		}
+
+		private void searchSMItem_Click(object sender, EventArgs e)
+		{
+			OpenSearchForm();
+		}
+
+		private void searchVerMenuItem_Click(object sender, EventArgs e)
+		{
+			OpenSearchForm();
+		}
+
+		private void OpenSearchForm()
+		{
+			SearchForm searchForm = new SearchForm();
+			searchForm.Userdata = userdata;
+			searchForm.Sdm = sdm;
+			if (searchForm.ShowDialog() == DialogResult.OK)
+			{
+				if (searchForm.IsUpdated)
+				{
+					if (userdata.SearchOption.DoSearch)
+					{
+						// The lookup goes by node Name, so searchNode must be named "searchNode"
+						// or it is inserted again. Index 1 puts it directly after the first root
+						// node.
+						if (treeView.Nodes["searchNode"] == null)
+						{
+							treeView.Nodes.Insert(1, searchNode);
+						}
+						treeView.SelectedNode = searchNode;
+						SetGameListView();
+					}
+					else
+					{
+						// Selection is moved to the previous sibling before removal, so the tree
+						// does not pick a new node on its own.
+						if (treeView.SelectedNode == searchNode)
+						{
+							treeView.SelectedNode = searchNode.PrevNode;
+						}
+						treeView.Nodes.Remove(searchNode);
+						SetGameListView();
+					}
+				}
+			}
+			searchForm.Dispose();
+		}
+
+		private void optionTSButton_Click(object sender, EventArgs e)
+		{
+			OpenSettingForm();
+		}
+
+		private void optionTSMenuItem_Click(object sender, EventArgs e)
+		{
+			OpenSettingForm();
+		}
+
+		private void OpenSettingForm()
+		{
+			//Settingフォームを開く
+			SettingForm sf = new SettingForm();
+			sf.Userdata = userdata;
+			if (sf.ShowDialog() == DialogResult.OK)
+			{
+				this.Cursor = Cursors.WaitCursor;
+				try
+				{
+					// A failure while saving is only logged; the card list below is still
+					// refreshed when the exclusion settings changed.
+					SaveUserDataSetting();
+				}
+				catch (Exception oe)
+				{
+					this.Cursor = this.DefaultCursor;
+					Utils.OutputExceptionLog(oe);
+				}
+				this.Cursor = this.DefaultCursor;
+				if (sf.IsChangedExceptionSaveData)
+				{
+					ReSetPspListView();
+				}
+			}
+			sf.Dispose();
+		}
+
+		private void optionVerMenuItem_Click(object sender, EventArgs e)
+		{
+			OpenSettingForm();
+		}
+
+		private void helpTSButton_Click(object sender, EventArgs e)
+		{
+			Utils.ShowHelp(this, 2);
+		}
+
+		private void helpSMenuItem_Click(object sender, EventArgs e)
+		{
+			Utils.ShowHelp(this, 2);
+		}
+
+		private void versionSMenuItem_Click(object sender, EventArgs e)
+		{
+			ShowVersionForm();
+		}
+
+		private void ShowVersionForm()
+		{
+			VersionForm vf = new VersionForm();
+			vf.ShowDialog();
+			vf.Dispose();
+		}
+
+		private void versionNITSMenuItem_Click(object sender, EventArgs e)
+		{
+			ShowVersionForm();
+		}
+
+		private void pspListView_DragDrop(object sender, DragEventArgs e)
+		{
+			// Same conditions as DragEnter: a drive must be selected and the payload must be a
+			// VersionInfo array. Any other drop does nothing.
+			if (driveSComboBox.Items.Count > 0 && driveSComboBox.SelectedIndex >= 0)
+			{
+				if (e.Data.GetDataPresent(typeof(VersionInfo[])))
+				{
+					CopySaveDataToPsp((VersionInfo[])e.Data.GetData(typeof(VersionInfo[])));
+					return;
+				}
+			}
+			return;
+		}
+
+		private void pspListView_DragEnter(object sender, DragEventArgs e)
+		{
+			// The copy cursor shows only when DragDrop will act on the drop.
+			if (driveSComboBox.Items.Count > 0 && driveSComboBox.SelectedIndex >= 0)
+			{
+				if (e.Data.GetDataPresent(typeof(VersionInfo[])))
+				{
+					e.Effect = DragDropEffects.Copy;
+					return;
+				}
+			}
+			e.Effect = DragDropEffects.None;
+		}
+
+		private void threePanelVerMenuItem_Click(object sender, EventArgs e)
+		{
+			// The three items are toggled separately. They stay in step only because each click
+			// flips all of them from matching states.
+			threePanelTSButton.Checked = !threePanelTSButton.Checked;
+			pspViewSMenuItem.Checked = !pspViewSMenuItem.Checked;
+			threePanelVerMenuItem.Checked = !threePanelVerMenuItem.Checked;
+		}
+
+		private void delOldVerMenuItem_Click(object sender, EventArgs e)
+		{
+			if (listView.SelectedItems.Count == 1)
+			{
+				SaveData sd = (SaveData)listView.SelectedItems[0].Tag;
+				VersionInfo vi = sd.GetVersionInfo(sdm, false);
+				if (vi != null)
+				{
+					// The version marked current (CurVerID) is kept and all others are deleted. If
+					// that version no longer exists, an info message is shown and nothing is
+					// deleted.
+					VersionInfo curVi = sdm.GetVersionInfoByVerID(vi.SaveData.CurVerID);
+					if (curVi == null)
+					{
+						Utils.ShowFormattedInfoMessage("DelInfoMsgA",
+							string.Format("{0}({1})", sd.Title, sd.SaveDataIDstr));
+						return;
+					}
+					if (Utils.ShowFormattedConfirmMessage("DelConfirmMsgI",
+							string.Format("{0}({1})", sd.Title, sd.SaveDataIDstr),
+							string.Format("{0:g}", curVi.SaveDate)) == DialogResult.No)
+					{
+						return;
+					}
+					try
+					{
+						// Changes are committed and views rebuilt only when something was deleted.
+						// An exception is logged and nothing is committed.
+						if (sdm.DeleteOtherVersionInfoes(curVi))
+						{
+							sdm.AcceptChanges();
+							SetGameListView();
+							RefreshAllNode();
+						}
+					}
+					catch (Exception ex)
+					{
+						Utils.OutputExceptionLog(ex);
+					}
+				}
+			}
+		}
+
+		private void delOtherVerMenuItem_Click(object sender, EventArgs e)
+		{
+			if (listView.SelectedItems.Count == 1)
+			{
+				SaveData sd = (SaveData)listView.SelectedItems[0].Tag;
+				VersionInfo vi = sd.GetVersionInfo(sdm, false);
+				if (vi != null)
+				{
+					if (Utils.ShowFormattedConfirmMessage("DelConfirmMsgH",
+						string.Format("{0}({1})", sd.Title, sd.SaveDataIDstr),
+						string.Format("{0:g}", sd.SaveDate)) == DialogResult.No)
+					{
+						return;
+					}
+					try
+					{
+						// Unlike the handler above, this keeps the selected version rather than
+						// the current one.
+						if (sdm.DeleteOtherVersionInfoes(vi))
+						{
+							sdm.AcceptChanges();
+							SetGameListView();
+							RefreshAllNode();
+						}
+					}
+					catch (Exception ex)
+					{
+						Utils.OutputExceptionLog(ex);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 仕分けくん（いつの間にかBackup Arranger に改名された）
+		/// </summary>
+		private void ArrangeBkNode()
+		{
+			ArrangeBkInfoForm ssForm = new ArrangeBkInfoForm();
+			ssForm.Userdata = userdata;
+			ssForm.Sdm = sdm;
+			if (ssForm.ShowDialog() == DialogResult.OK)
+			{
+				this.Cursor = Cursors.WaitCursor;
+				TreeNode tbRemoveNode = null;
+				if (ssForm.IsUpdated)
+				{
+					// If the selected node is a backup about to be removed, its parent is selected
+					// first, so the selection never points at a deleted node.
+					if (treeView.SelectedNode != null && treeView.SelectedNode.Tag != null)
+					{
+						Type t = treeView.SelectedNode.Tag.GetType();
+						if (t == typeof(BackupInfo))
+						{
+							BackupInfo bi = (BackupInfo)(treeView.SelectedNode.Tag);
+							if (ssForm.BkIDList.Contains(bi.BkID))
+							{
+								//選択ノードが削除されるノードの場合
+								tbRemoveNode = treeView.SelectedNode.Parent;
+							}
+						}
+					}
+					if (tbRemoveNode != null)
+					{
+						treeView.SelectedNode = tbRemoveNode;
+					}
+					// Every tree node is removed and every row deleted before the single
+					// AcceptChanges after the loop.
+					foreach (BackupInfo bi in ssForm.BkInfoList)
+					{
+						//TreeNode からノードを削除
+						DeleteBackupNode(bi.BkID);
+						//SaveDataManagerのリストから削除
+						bi.Delete();
+					}
+					//変更をデータベースに適用
+					sdm.AcceptChanges();
+					//最近のバックアップノードをリセットする
+					ResetRecentBackupNode();
+				}
+				this.Cursor = this.DefaultCursor;
+			}
+			ssForm.Dispose();
+		}
+
+		private void arrangeBkInfoTSMenuItem_Click(object sender, EventArgs e)
+		{
+			ArrangeBkNode();
+		}
+
+		private void arrangeBkTSMenuItem_Click(object sender, EventArgs e)
+		{
+			ArrangeBkNode();
+		}
+
+		private void driveReloadPSButton_Click(object sender, EventArgs e)
+		{
+			if (pspdrives.Reload())
+			{
+				ReSetDriveCombo();
+			}
+		}
+
+		/// <summary>
+		/// PSPリストで選択したアイテムの除外リストへの登録と解除
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void exceptPspMenuItem_Click(object sender, EventArgs e)
+		{
+			if (pspListView.SelectedItems.Count == 1)
+			{
+				SaveData sd = (SaveData)(pspListView.SelectedItems[0].Tag);
+				ExceptedSaveDataName ex;
+				// Gray text marks a save already matched by an exclusion, so any other colour
+				// means register. Registration uses the exact folder ID as a full match. If an
+				// equal entry already exists, the list is only refreshed.
+				if (pspListView.SelectedItems[0].ForeColor != System.Drawing.Color.Gray)
+				{
+					//除外登録処理
+					ex = new ExceptedSaveDataName(sd.SaveDataIDstr, MatchPattern.FullMatch);
+					if (userdata.IsExist(ex) == false)
+					{
+						userdata.ExceptedSaveData.Add(ex);
+						ReSetPspListView();
+					}
+					else
+					{
+						ReSetPspListView();
+					}
+				}
+				else
+				{
+					//除外解除処理（灰色の文字＝除外アイテムとマッチしたセーブデータ）
+					ExceptedSaveDataName exceptedSD = userdata.GetMatchingExceptedSaveData(sd);
+					if (exceptedSD == null)
+					{
+						if (userdata.IsMatchExceptedSaveData(sd))
+						{
+							//サイズオーバーの行なので除外解除の必要無し
+							Utils.ShowInfoMessageRes("OverLimitSizeInfoMsg");
+						}
+						// There is nothing to remove in either case.
+						return;
+					}
+					// A partial pattern is not removed from here. Only a message naming the
+					// pattern is shown.
+					if (exceptedSD.Pattern == MatchPattern.PartMatch)
+					{
+						Utils.ShowFormattedInfoMessage("HitExceptedSdForPartMatchingInfoMsgFormat",
+							exceptedSD.Text);
+						return;
+					}
+					//除外アイテムをリストから除外
+					userdata.ExceptedSaveData.Remove(exceptedSD);
+					ReSetPspListView();
+				}
+			}
+		}
+	}
+
+
+	/// <summary>
+	/// バックアップの整理をするフォーム
+	/// </summary>
+	public class ArrangeBkInfoForm : Form
+	{
+		/// <summary>
+		/// 必要なデザイナ変数です。
+		/// </summary>
+		private System.ComponentModel.IContainer components = null;
+		private CheckBox delEmptyBkInfoCheckBox;
+		private CheckBox delRepetitionBkInfoCheckBox;
+		private Button okButton;
+		private Button cancelButton;
+		private Button helpButton;
+		private CheckBox delIncludeOtherBkInfoCheckBox;
+
+		/// <summary>
+		/// Userdata and Sdm must be set before the form is shown. Load reads Userdata and OK reads
+		/// Sdm.
+		/// </summary>
+		private UserDataSetting _userData;
+		private SaveDataManager _sdm;
+
+		/// <summary>
+		/// UserData (アプリケーションの設定) へのアクセサ
+		/// </summary>
+		public UserDataSetting Userdata
+		{
+			get { return _userData; }
+			set { _userData = value; }
+		}
+
+		/// <summary>
+		/// SaveDataManager (セーブデータを管理するクラス) へのアクセサ
+		/// </summary>
+		public SaveDataManager Sdm
+		{
+			get { return _sdm; }
+			set { _sdm = value; }
+		}
+
+		private bool _isUpdated;
+
+		/// <summary>
+		/// 変更があったとき用のアクセサ
+		/// </summary>
+		public bool IsUpdated
+		{
+			get { return _isUpdated; }
+		}
+
+		/// <summary>
+		/// BkIDList and BkInfoList always grow together, one entry each per chosen backup. The ID
+		/// list serves the membership checks, and the caller uses both.
+		/// </summary>
+		private ArrayList _bkIDList = new ArrayList();
+
+		/// <summary>
+		/// 削除対象となったBackupInfoのBkIDのリスト
+		/// </summary>
+		public ArrayList BkIDList
+		{
+			get { return _bkIDList; }
+		}
+
+		private ArrayList _bkInfoList = new ArrayList();
+
+		/// <summary>
+		/// Backupを入れているリストへのアクセサ
+		/// </summary>
+		public ArrayList BkInfoList
+		{
+			get { return _bkInfoList; }
+		}
+
+
+		/// <summary>
+		/// 整理公開メソッドのコンストラクタ。
+		/// </summary>
+		public ArrangeBkInfoForm()
+		{
+			InitializeComponent();
+		}
+
+
+		/// <summary>
+		/// OK のクリック
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void okButton_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				//カーソルを砂時計にする
+				this.Cursor = Cursors.WaitCursor;
+				// Three passes run in order: empty, identical, contained. Each skips backups
+				// already chosen, so a backup is listed at most once.
+				ArrayList bkInfos = _sdm.GetAllBackupInfo();
+				if (delEmptyBkInfoCheckBox.Checked)
+				{
+					foreach (BackupInfo bi in bkInfos)
+					{
+						//削除対象とするBackupInfoが まだBkIDListに追加さていないか
+						if (!_bkIDList.Contains(bi.BkID))
+						{
+							//BackupInfoに登録されているデータが一件もないか
+							if (_sdm.GetCountInBkDataInfo(bi.BkID) == 0)
+							{
+								_bkIDList.Add(bi.BkID);
+								_bkInfoList.Add(bi);
+								_isUpdated = true;
+							}
+						}
+					}
+				}
+				if (delRepetitionBkInfoCheckBox.Checked)
+				{
+					//全くの同一なデータを除外
+					for (int compareNum = 0; compareNum < bkInfos.Count - 1; compareNum++)
+					{
+						BackupInfo baseBkInfo = (BackupInfo)bkInfos[compareNum];
+						if (!_bkIDList.Contains(baseBkInfo.BkID))
+						{
+							if (CompareBkInfoForCompleteSameData(compareNum, bkInfos))
+							{
+								_bkIDList.Add(baseBkInfo.BkID);
+								_bkInfoList.Add(baseBkInfo);
+								_isUpdated = true;
+							}
+						}
+					}
+					// The containment pass runs only together with the duplicate pass, matching
+					// the checkbox rule.
+					if (delIncludeOtherBkInfoCheckBox.Checked)
+					{
+						//他のBkInfoを包含するデータを除外
+						foreach (BackupInfo baseBkInfo in bkInfos)
+						{
+							if (!_bkIDList.Contains(baseBkInfo.BkID))
+							{
+								// A backup whose versions all sit in a larger backup that is not
+								// yet chosen is marked. For A with versions {1,2} and B with
+								// {1,2,3}, A goes and B stays. Because the count must be strictly
+								// smaller, equal backups never mark each other here.
+								if (CompareBkInfoForIncludeInOtherBkInfo(baseBkInfo, bkInfos))
+								{
+									_bkIDList.Add(baseBkInfo.BkID);
+									_bkInfoList.Add(baseBkInfo);
+									_isUpdated = true;
+								}
+							}
+						}
+					}
+				}
+				// Options are stored only on success. After an exception the result is Abort and
+				// the caller removes nothing.
+				_userData.DelEmptyBkInfo = delEmptyBkInfoCheckBox.Checked;
+				_userData.DelRepetitionBkInfo = delRepetitionBkInfoCheckBox.Checked;
+				_userData.DelIncludeOtherBkInfo = delIncludeOtherBkInfoCheckBox.Checked;
+				this.DialogResult = DialogResult.OK;
+				this.Close();
+			}
+			catch (Exception oe)
+			{
+				Program.ShowErrorMessage(oe, true);
+				this.DialogResult = DialogResult.Abort;
+				this.Close();
+			}
+			finally
+			{
+				this.Cursor = this.DefaultCursor;
+			}
+		}
+
+		/// <summary>
+		/// Cancelボタンのクリック
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void cancelButton_Click(object sender, EventArgs e)
+		{
+			this.DialogResult = DialogResult.Cancel;
+			this.Close();
+		}
+
+		/// <summary>
+		/// すべて同じデータのBkInfoを削除対象に追加する
+		/// </summary>
+		/// <param name="num">比較元のBkinfo番号</param>
+		/// <param name="bkInfoList">比較を行うBkinfoのリスト</param>
+		/// <returns></returns>
+		private bool CompareBkInfoForCompleteSameData(int num, ArrayList bkInfoList)
+		{
+			BackupInfo baseBkInfo = (BackupInfo)bkInfoList[num];
+			// Only backups taken from the card take part, as base or as target, so imported
+			// backups are never treated as duplicates.
+			if (!baseBkInfo.FromPSP)
+			{
+				return false;
+			}
+			for (int compareNum = num + 1; compareNum < bkInfoList.Count; compareNum++)
+			{
+				BackupInfo targetBkInfo = (BackupInfo)bkInfoList[compareNum];
+				int baseBkInfoCount = _sdm.GetCountInBkDataInfo(baseBkInfo.BkID);
+				int targetBkInfoCount = _sdm.GetCountInBkDataInfo(targetBkInfo.BkID);
+				// Equal counts are a cheap filter before the version lists are compared.
+				if (targetBkInfo.FromPSP && baseBkInfoCount == targetBkInfoCount)
+				{
+					if (CompareBkInfoContents(baseBkInfo, targetBkInfo, true))
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// 他のBkInfoのデータを包含するBkInfoを削除対象に追加する
+		/// </summary>
+		/// <param name="bkInfo">比較元のBkinfo</param>
+		/// <param name="bkInfoList">比較を行うBkinfoのリスト</param>
+		/// <returns></returns>
+		private bool CompareBkInfoForIncludeInOtherBkInfo(BackupInfo bkInfo, ArrayList bkInfoList)
+		{
+			int baseBkInfoCount = _sdm.GetCountInBkDataInfo(bkInfo.BkID);
+			foreach (BackupInfo targetBkInfo in bkInfoList)
+			{
+				int targetBkInfoCount = _sdm.GetCountInBkDataInfo(targetBkInfo.BkID);
+				if (!_bkIDList.Contains(targetBkInfo.BkID) && baseBkInfoCount < targetBkInfoCount)
+				{
+					if (CompareBkInfoContents(bkInfo, targetBkInfo, false))
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// BkInfoが持っている中身を比較
+		/// </summary>
+		/// <param name="baseBkInfo">元のBkInfo</param>
+		/// <param name="targetBkInfo">比較対象のBkInfo</param>
+		/// <param name="isSame">完全に一致するか</param>
+		/// <returns>isSameパラメータに基づき baseBkInfoが targetBkInfoの中身と等しいか baseBkInfoが targetBkInfoに包含されているか</returns>
+		private bool CompareBkInfoContents(BackupInfo baseBkInfo, BackupInfo targetBkInfo, bool isSame)
+		{
+			ArrayList baseBkIDList = _sdm.GetVerIdListByBkID(baseBkInfo.BkID);
+			ArrayList targetBkIDList = _sdm.GetVerIdListByBkID(targetBkInfo.BkID);
+			// The base may never have more versions than the target. For isSame the counts must
+			// also match, so {1,2} against {2,1} is equal. {1,2} against {1,2,3} is contained but
+			// not equal.
+			if (baseBkIDList.Count <= targetBkIDList.Count)
+			{
+				if (isSame)
+				{
+					//BkIDの数が違うとダメなので BkIDが等しいか比較して違うならfalse
+					if (baseBkIDList.Count != targetBkIDList.Count)
+					{
+						return false;
+					}
+				}
+				bool Result = true;
+				foreach (int verID in baseBkIDList)
+				{
+					if (!targetBkIDList.Contains(verID))
+					{
+						//一つでも含まれていないファイルがあるとダメなのでfalse
+						Result = false;
+					}
+				}
+				return Result;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// ヘルプボタンのクリック
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void helpButton_Click(object sender, EventArgs e)
+		{
+			Utils.ShowHelp(this, 86);
+		}
+
+		/// <summary>
+		/// 重複BUの除外のチェックボックスのチェックが変更されたら
+		/// 内部包含の削除のチェックボックスの有効、無効を変更する
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void delRepetitionBkInfoCheckBox_CheckedChanged(object sender, EventArgs e)
+		{
+			// Containment depends on the duplicate check. Clearing that check also clears
+			// containment, so containment is never saved as on by itself.
+			if (delRepetitionBkInfoCheckBox.Checked)
+			{
+				delIncludeOtherBkInfoCheckBox.Enabled = true;
+			}
+			else
+			{
+				delIncludeOtherBkInfoCheckBox.Enabled = false;
+				delIncludeOtherBkInfoCheckBox.Checked = false;
+			}
+		}
+
+		private void ArrangeBkInfoForm_Load(object sender, EventArgs e)
+		{
+			delEmptyBkInfoCheckBox.Checked = _userData.DelEmptyBkInfo;
+			delRepetitionBkInfoCheckBox.Checked = _userData.DelRepetitionBkInfo;
+			// Containment starts checked only when both stored flags are on.
+			delIncludeOtherBkInfoCheckBox.Checked =
+				(_userData.DelRepetitionBkInfo && _userData.DelIncludeOtherBkInfo);
+		}
+
+		/// <summary>
+		/// 使用中のリソースをすべてクリーンアップします。
+		/// </summary>
+		/// <param name="disposing">マネージ リソースが破棄される場合 true、破棄されない場合は false です。</param>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// Windows フォーム デザイナ サポートに必要なメソッドです。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ArrangeBkInfoForm));
+			this.delEmptyBkInfoCheckBox = new System.Windows.Forms.CheckBox();
+			this.delRepetitionBkInfoCheckBox = new System.Windows.Forms.CheckBox();
+			this.okButton = new System.Windows.Forms.Button();
+			this.cancelButton = new System.Windows.Forms.Button();
+			this.helpButton = new System.Windows.Forms.Button();
+			this.delIncludeOtherBkInfoCheckBox = new System.Windows.Forms.CheckBox();
+			this.SuspendLayout();
+			// 
+			// delEmptyBkInfoCheckBox
+			// 
+			resources.ApplyResources(this.delEmptyBkInfoCheckBox, "delEmptyBkInfoCheckBox");
+			this.delEmptyBkInfoCheckBox.Checked = true;
+			this.delEmptyBkInfoCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.delEmptyBkInfoCheckBox.Name = "delEmptyBkInfoCheckBox";
+			this.delEmptyBkInfoCheckBox.UseVisualStyleBackColor = true;
+			// 
+			// delRepetitionBkInfoCheckBox
+			// 
+			resources.ApplyResources(this.delRepetitionBkInfoCheckBox, "delRepetitionBkInfoCheckBox");
+			this.delRepetitionBkInfoCheckBox.Checked = true;
+			this.delRepetitionBkInfoCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.delRepetitionBkInfoCheckBox.Name = "delRepetitionBkInfoCheckBox";
+			this.delRepetitionBkInfoCheckBox.UseVisualStyleBackColor = true;
+			this.delRepetitionBkInfoCheckBox.CheckedChanged += new System.EventHandler(this.delRepetitionBkInfoCheckBox_CheckedChanged);
+			// 
+			// okButton
+			// 
+			resources.ApplyResources(this.okButton, "okButton");
+			this.okButton.Name = "okButton";
+			this.okButton.UseVisualStyleBackColor = true;
+			this.okButton.Click += new System.EventHandler(this.okButton_Click);
+			// 
+			// cancelButton
+			// 
+			resources.ApplyResources(this.cancelButton, "cancelButton");
+			this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.cancelButton.Name = "cancelButton";
+			this.cancelButton.UseVisualStyleBackColor = true;
+			this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
+			// 
+			// helpButton
+			// 
+			resources.ApplyResources(this.helpButton, "helpButton");
+			this.helpButton.Name = "helpButton";
+			this.helpButton.UseVisualStyleBackColor = true;
+			this.helpButton.Click += new System.EventHandler(this.helpButton_Click);
+			// 
+			// delIncludeOtherBkInfoCheckBox
+			// 
+			resources.ApplyResources(this.delIncludeOtherBkInfoCheckBox, "delIncludeOtherBkInfoCheckBox");
+			this.delIncludeOtherBkInfoCheckBox.Name = "delIncludeOtherBkInfoCheckBox";
+			this.delIncludeOtherBkInfoCheckBox.UseVisualStyleBackColor = true;
+			// 
+			// this
+			// 
+			this.AcceptButton = this.okButton;
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.CancelButton = this.cancelButton;
+			this.Controls.Add(this.delIncludeOtherBkInfoCheckBox);
+			this.Controls.Add(this.helpButton);
+			this.Controls.Add(this.cancelButton);
+			this.Controls.Add(this.okButton);
+			this.Controls.Add(this.delRepetitionBkInfoCheckBox);
+			this.Controls.Add(this.delEmptyBkInfoCheckBox);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "ArrangeBkInfoForm";
+			this.ShowIcon = false;
+			this.Load += new System.EventHandler(this.ArrangeBkInfoForm_Load);
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+	}
+}
