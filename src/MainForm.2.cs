@@ -219,12 +219,17 @@ namespace PSP_SAVEDATA_BANK {
             this.treeView.LabelEdit = true;
             this.treeView.Name = "treeView";
             this.treeView.Nodes.AddRange(new TreeNode[] {
-                (TreeNode)resources.GetObject("treeView.Nodes"),
-                (TreeNode)resources.GetObject("treeView.Nodes1"),
-                (TreeNode)resources.GetObject("treeView.Nodes2"),
-                (TreeNode)resources.GetObject("treeView.Nodes3"),
-                (TreeNode)resources.GetObject("treeView.Nodes4"),
-                (TreeNode)resources.GetObject("treeView.Nodes5")});
+                new TreeNode(resources.GetString("treeView.Nodes.allNode")) { Name = "allNode" },
+                new TreeNode(resources.GetString("treeView.Nodes.searchNode")) { Name = "searchNode" },
+                new TreeNode(resources.GetString("treeView.Nodes.backupNode"), new TreeNode[] {
+                    new TreeNode(resources.GetString("treeView.Nodes.recentBackupNode")) { Name = "recentBackupNode" },
+                    new TreeNode(resources.GetString("treeView.Nodes.allBackupNode")) { Name = "allBackupNode" }}) { Name = "backupNode" },
+                new TreeNode(resources.GetString("treeView.Nodes.importNode"), new TreeNode[] {
+                    new TreeNode(resources.GetString("treeView.Nodes.recentImportNode")) { Name = "recentImportNode" },
+                    new TreeNode(resources.GetString("treeView.Nodes.allImportNode")) { Name = "allImportNode" }}) { Name = "importNode" },
+                new TreeNode(resources.GetString("treeView.Nodes.categoryNode"), new TreeNode[] {
+                    new TreeNode(resources.GetString("treeView.Nodes.unsetCategoryNode")) { Name = "unsetCategoryNode" }}) { Name = "categoryNode" },
+                new TreeNode(resources.GetString("treeView.Nodes.tagNode")) { Name = "tagNode" }});
             this.treeView.ShowNodeToolTips = true;
             this.treeView.DragDrop += new DragEventHandler(this.treeView_DragDrop);
             this.treeView.DragOver += new DragEventHandler(this.treeView_DragOver);

@@ -90,7 +90,7 @@ namespace PSP_SAVEDATA_BANK
 			if (userdata.AllBackupIsExpanded) treeView.Nodes["backupNode"].Nodes["allBackupNode"].Expand();
 			if (userdata.ImportIsExpanded) treeView.Nodes["importNode"].Expand();
 			if (userdata.RecentImportIsExpanded) treeView.Nodes["importNode"].Nodes["recentImportNode"].Expand();
-			if (userdata.AllBackupIsExpanded) treeView.Nodes["importNode"].Nodes["allImportNode"].Expand();
+			if (userdata.AllImportIsExpanded) treeView.Nodes["importNode"].Nodes["allImportNode"].Expand();
 			if (userdata.CategoryIsExpanded) treeView.Nodes["categoryNode"].Expand();
 			if (userdata.TagIsExpanded) treeView.Nodes["tagNode"].Expand();
 			if (userdata.SelectedNode != string.Empty)
@@ -271,7 +271,7 @@ namespace PSP_SAVEDATA_BANK
 			userdata.AllBackupIsExpanded = treeView.Nodes["backupNode"].Nodes["allBackupNode"].IsExpanded;
 			userdata.ImportIsExpanded = treeView.Nodes["importNode"].IsExpanded;
 			userdata.RecentImportIsExpanded = treeView.Nodes["importNode"].Nodes["recentImportNode"].IsExpanded;
-			userdata.AllBackupIsExpanded = treeView.Nodes["importNode"].Nodes["allImportNode"].IsExpanded;
+			userdata.AllImportIsExpanded = treeView.Nodes["importNode"].Nodes["allImportNode"].IsExpanded;
 			userdata.CategoryIsExpanded = treeView.Nodes["categoryNode"].IsExpanded;
 			userdata.TagIsExpanded = treeView.Nodes["tagNode"].IsExpanded;
 			// Only a single selection is remembered; none or several are saved as 0, the "all"
@@ -348,14 +348,19 @@ namespace PSP_SAVEDATA_BANK
 				{
 					if (File.Exists(imagepath))
 					{
-						Image img = Image.FromFile(imagepath);
-						try
+						// Read through the file layer, which resolves the path, and keep the
+						// stream open while the image is in use.
+						using (FileStream fs = File.OpenRead(imagepath))
 						{
-							lview.LargeImageList.Images.Add(sdpath, img);
-						}
-						finally
-						{
-							if (img != null) img.Dispose();
+							Image img = Image.FromStream(fs);
+							try
+							{
+								lview.LargeImageList.Images.Add(sdpath, img);
+							}
+							finally
+							{
+								if (img != null) img.Dispose();
+							}
 						}
 					}
 					else

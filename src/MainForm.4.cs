@@ -568,6 +568,14 @@ namespace PSP_SAVEDATA_BANK
       SelectVersion(true);
     }
 
+    private void onlyNewestTSButton_Click(object sender, EventArgs e) {
+      SelectVersion(!onlyNewestTSButton.Checked);
+    }
+
+    private void onlyNewestVerMenuItem_Click(object sender, EventArgs e) {
+      SelectVersion(!onlyNewestVerMenuItem.Checked);
+    }
+
     /// <summary>
     /// 最新バージョンのみ変更処理
     /// </summary>
@@ -724,8 +732,15 @@ namespace PSP_SAVEDATA_BANK
     private void DeleteCategory(TreeNode node)
     {
       CategoryInfo ctInfo = (CategoryInfo)node.Tag;
+      DeleteNodeAndInfo(node, ctInfo, ctInfo.Category);
+    }
 
-      DialogResult dialogResult = Utils.ShowFormattedConfirmMessage("DelConfirmMsgA", ctInfo.Category);
+    /// <summary>
+    /// カテゴリ・タグのノードと情報を削除する
+    /// </summary>
+    private void DeleteNodeAndInfo(TreeNode node, BaseInfo ctInfo, string name)
+    {
+      DialogResult dialogResult = Utils.ShowFormattedConfirmMessage("DelConfirmMsgA", name);
 
       if (dialogResult == DialogResult.Yes)  {
         TreeNode selectedNode;
@@ -918,6 +933,11 @@ namespace PSP_SAVEDATA_BANK
       threePanelVerMenuItem.Checked = !threePanelVerMenuItem.Checked;
     }
 
+    private void pspViewSMenuItem_Click(object sender, EventArgs e)
+    {
+      threePanelTSButton_Click(sender, e);
+    }
+
     /// <summary>
     /// ３パネル表示切替え処理
     /// </summary>
@@ -930,6 +950,11 @@ namespace PSP_SAVEDATA_BANK
     /// 終了メニューイベント処理
     /// </summary>
     private void exitNITSMenuItem_Click(object sender, EventArgs e)
+    {
+      Close();
+    }
+
+    private void endAplSMenuItem_Click(object sender, EventArgs e)
     {
       Close();
     }
@@ -1055,6 +1080,190 @@ namespace PSP_SAVEDATA_BANK
       }
 
       bkPrpForm.Dispose();
+    }
+
+    private void pCgMenuItem_Click(object sender, EventArgs e)
+    {
+      CategoryInfo ctInfo = (CategoryInfo)((TreeNode)this.cMenuForCgNode.Tag).Tag;
+      if (ShowCgTagPropertiesForm(ctInfo, null)) {
+        RefreshCategoryNode(ctInfo.CgID);
+      }
+    }
+
+    private void pTagTSMenuItem_Click(object sender, EventArgs e)
+    {
+      TagInfo tagInfo = (TagInfo)((TreeNode)this.cMenuForTagNode.Tag).Tag;
+      if (ShowCgTagPropertiesForm(null, tagInfo)) {
+        RefreshTagNode(tagInfo.TagID);
+      }
+    }
+
+    /// <summary>
+    /// カテゴリ・タグのプロパティを開き、変更があったかを返す
+    /// </summary>
+    private bool ShowCgTagPropertiesForm(CategoryInfo ctInfo, TagInfo tagInfo)
+    {
+      CgTagPropertiesForm prpForm = new CgTagPropertiesForm();
+      prpForm.Sdm = sdm;
+      prpForm.CgInfo = ctInfo;
+      prpForm.TagInfo = tagInfo;
+      bool isUpdated = (prpForm.ShowDialog() == DialogResult.OK && prpForm.IsUpdated);
+      prpForm.Dispose();
+      return isUpdated;
+    }
+
+    private void pGameTSMenuItem_Click(object sender, EventArgs e)
+    {
+      // The "ALL" row at index 0 carries no GameInfo.
+      if (gameListView.SelectedItems.Count == 1 && gameListView.SelectedIndices[0] != 0) {
+        GamePropertiesForm prpForm = new GamePropertiesForm();
+        prpForm.Sdm = sdm;
+        prpForm.GameInfo = (GameInfo)gameListView.SelectedItems[0].Tag;
+        if (prpForm.ShowDialog() == DialogResult.OK && prpForm.IsUpdated) {
+          SetGameListView();
+          RefreshCategoryNode();
+        }
+        prpForm.Dispose();
+      }
+    }
+
+    private void pSdTSMenuItem_Click(object sender, EventArgs e)
+    {
+      if (sdListView.SelectedItems.Count == 1 && sdListView.SelectedIndices[0] != 0) {
+        SdPropertiesForm prpForm = new SdPropertiesForm();
+        prpForm.Sdm = sdm;
+        prpForm.SdInfo = (SaveDataInfo)sdListView.SelectedItems[0].Tag;
+        if (prpForm.ShowDialog() == DialogResult.OK && prpForm.IsUpdated) {
+          SetGameListView();
+        }
+        prpForm.Dispose();
+      }
+    }
+
+    private void cMenuForTagNode_Opening(object sender, CancelEventArgs e)
+    {
+      TreeNode clickNode = treeView.GetNodeAt(cMenuForTagNode.SourceControl.PointToClient(Control.MousePosition));
+      cMenuForTagNode.Tag = clickNode;
+
+      TreeNode tagRoot = treeView.Nodes["tagNode"];
+      // The tag root offers only add; a tag offers delete, moving and properties.
+      bool isTag = (clickNode != tagRoot);
+      // Tags have no fixed first node, so two tags are enough to move one.
+      bool canMove = isTag && tagRoot.Nodes.Count > 1;
+
+      delTagTSMenuItem.Visible = isTag;
+      toolStripSeparator21.Visible = canMove;
+      topTagTSMenuItem.Visible = canMove;
+      upTagTSMenuItem.Visible = canMove;
+      downTagTSMenuItem.Visible = canMove;
+      bottomTagTSMenuItem.Visible = canMove;
+      toolStripSeparator24.Visible = isTag;
+      pTagTSMenuItem.Visible = isTag;
+
+      if (canMove) {
+        topTagTSMenuItem.Enabled = upTagTSMenuItem.Enabled = (clickNode.Index != 0);
+        downTagTSMenuItem.Enabled = bottomTagTSMenuItem.Enabled = (clickNode.Index != tagRoot.Nodes.Count - 1);
+      }
+    }
+
+    private void addTagTSMenuItem_Click(object sender, EventArgs e)
+    {
+      TagInfo tagInfo = sdm.NewTagInfo();
+      tagInfo.TagName = Utils.MsgRM.GetString("DefNewTagStr");
+      tagInfo.IconNo = 0;
+      tagInfo.DispOrder = tagInfo.TagID;
+      tagInfo.Memo = String.Empty;
+      tagInfo.Insert();
+      sdm.AcceptChanges();
+
+      TreeNode parentNode = treeView.Nodes["tagNode"];
+      TreeNode node = new TreeNode(tagInfo.TagName);
+      node.Name = tagInfo.TagID.ToString();
+      node.Tag = tagInfo;
+      node.ToolTipText = tagInfo.Memo;
+      node.ContextMenuStrip = cMenuForTagNode;
+      parentNode.Nodes.Add(node);
+      parentNode.Expand();
+      // 直接名称編集に入る
+      node.BeginEdit();
+    }
+
+    private void delTagTSMenuItem_Click(object sender, EventArgs e)
+    {
+      DeleteTag((TreeNode)this.cMenuForTagNode.Tag);
+    }
+
+    private void DeleteTag(TreeNode node)
+    {
+      TagInfo tagInfo = (TagInfo)node.Tag;
+      DeleteNodeAndInfo(node, tagInfo, tagInfo.TagName);
+    }
+
+    private void topTagTSMenuItem_Click(object sender, EventArgs e)
+    {
+      TreeNode node = (TreeNode)this.cMenuForTagNode.Tag;
+      // Tags have no fixed first node, so the top is index 0.
+      if (node.Index != 0) {
+        MoveNode(node, 0);
+      }
+    }
+
+    private void upTagTSMenuItem_Click(object sender, EventArgs e)
+    {
+      TreeNode node = (TreeNode)this.cMenuForTagNode.Tag;
+      if (node.Index != 0) {
+        MoveNode(node, node.Index - 1);
+      }
+    }
+
+    private void downTagTSMenuItem_Click(object sender, EventArgs e)
+    {
+      TreeNode node = (TreeNode)this.cMenuForTagNode.Tag;
+      if (node.Index != node.Parent.Nodes.Count - 1) {
+        MoveNode(node, node.Index + 1);
+      }
+    }
+
+    private void bottomTagTSMenuItem_Click(object sender, EventArgs e)
+    {
+      TreeNode node = (TreeNode)this.cMenuForTagNode.Tag;
+      if (node.Index != node.Parent.Nodes.Count - 1) {
+        MoveNode(node, node.Parent.Nodes.Count - 1);
+      }
+    }
+
+    /// <summary>
+    /// キー操作：Deleteでフォーカスのあるリスト・ツリーの削除、F2でノード名の変更
+    /// </summary>
+    private void MainForm_KeyDown(object sender, KeyEventArgs e)
+    {
+      if (e.KeyCode == Keys.Delete) {
+        if (listView.Focused) {
+          delVerMenuItem_Click(sender, e);
+        } else if (pspListView.Focused) {
+          delPspMenuItem_Click(sender, e);
+        } else if (gameListView.Focused) {
+          DeleteGame();
+        } else if (sdListView.Focused) {
+          DeleteSd();
+        } else if (treeView.Focused && treeView.SelectedNode != null && treeView.SelectedNode.Tag != null) {
+          TreeNode node = treeView.SelectedNode;
+          switch (node.Tag.GetType().Name) {
+          case "BackupInfo":
+            DeleteBk(node);
+            break;
+          case "CategoryInfo":
+            DeleteCategory(node);
+            break;
+          case "TagInfo":
+            DeleteTag(node);
+            break;
+          }
+        }
+      } else if (e.KeyCode == Keys.F2 && treeView.Focused && treeView.SelectedNode != null) {
+        // BeforeLabelEdit cancels the edit on fixed nodes.
+        treeView.SelectedNode.BeginEdit();
+      }
     }
   }
   #endregion

@@ -10,6 +10,15 @@ namespace PSP_SAVEDATA_BANK
 	/// </summary>
 	public class PSPDrives
 	{
+		#region 定数
+		/// <summary>デバイス変更通知のWindowsメッセージ</summary>
+		public const int WM_DEVICECHANGE = 0x0219;
+		/// <summary>デバイスが追加された</summary>
+		public const int DBT_DEVICEARRIVAL = 0x8000;
+		/// <summary>デバイスが取り外された</summary>
+		public const int DBT_DEVICEREMOVECOMPLETE = 0x8004;
+		#endregion
+
 		#region プロパティ
 		/// <summary>
 		/// PSPドライブのリスト

@@ -11,11 +11,20 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		private void OpenVersionInfoPropertiesFormOnPspListView()
 		{
+			OpenVersionInfoPropertiesForm(pspListView);
+		}
+
+		/// <summary>
+		/// リストビューのバージョン情報プロパティーを表示するフォームを開く
+		/// </summary>
+		/// <param name="lview">リストビュー</param>
+		private void OpenVersionInfoPropertiesForm(ListView lview)
+		{
 			// Properties open for exactly one selected save; with none or several selected nothing
 			// happens.
-			if (pspListView.SelectedItems.Count == 1)
+			if (lview.SelectedItems.Count == 1)
 			{
-				SaveData selectedSD = (SaveData)(pspListView.SelectedItems[0].Tag);
+				SaveData selectedSD = (SaveData)(lview.SelectedItems[0].Tag);
 				VerPropertiesForm propForm = new VerPropertiesForm();
 				propForm.Userdata = userdata;
 				propForm.Sdm = sdm;
@@ -27,7 +36,11 @@ namespace PSP_SAVEDATA_BANK
 					// change, so a cancelled dialog leaves the list as it was.
 					if (propForm.IsUpdatedTag || propForm.IsUpdated)
 					{
-						ReSetPspListView();
+						RefreshTagNode();
+						if (lview == pspListView)
+							ReSetPspListView();
+						else
+							SetGameListView();
 					}
 				}
 				propForm.Dispose();
@@ -179,14 +192,26 @@ namespace PSP_SAVEDATA_BANK
 		{
 			if (listView.SelectedItems.Count > 0)
 			{
-				// One version per selected row, in selection order, each resolved through sdm.
-				VersionInfo[] verList = new VersionInfo[listView.SelectedItems.Count];
-				for (int i = 0; i < listView.SelectedItems.Count; i++)
-				{
-					verList[i] = ((SaveData)listView.SelectedItems[i].Tag).GetVersionInfo(sdm, false);
-				}
-				CopySaveDataToPsp(verList);
+				CopySaveDataToPsp(GetVersionInfoes(listView.SelectedItems));
 			}
+		}
+
+		/// <summary>
+		/// リストビューのアイテムのうち、バンクにあるバージョン情報を返す
+		/// </summary>
+		/// <param name="items">リストビューのアイテム</param>
+		/// <returns>バージョン情報の配列</returns>
+		private VersionInfo[] GetVersionInfoes(IList items)
+		{
+			// One version per row, in list order, each resolved through sdm; saves that are not
+			// in the bank are left out.
+			ArrayList verList = new ArrayList();
+			foreach (ListViewItem item in items)
+			{
+				VersionInfo vi = ((SaveData)item.Tag).GetVersionInfo(sdm, false);
+				if (vi != null) verList.Add(vi);
+			}
+			return (VersionInfo[])verList.ToArray(typeof(VersionInfo));
 		}
 
 		/// <summary>
@@ -195,11 +220,24 @@ namespace PSP_SAVEDATA_BANK
 		/// <param name="verList">コピーするバージョン情報のリストObject</param>
 		private void CopySaveDataToPsp(VersionInfo[] verList)
 		{
+			string drive = (string)driveSComboBox.SelectedItem;
+			if (CopySaveDataToFolder(verList, drive + @"PSP\SAVEDATA\"))
+			{
+				ReSetPspListView();
+			}
+		}
+
+		/// <summary>
+		/// 引数のバージョン情報のセーブデータを フォルダにコピーするメソッド
+		/// </summary>
+		/// <param name="verList">コピーするバージョン情報のリストObject</param>
+		/// <param name="psDir">コピー先フォルダ（区切り文字で終わる）</param>
+		/// <returns>コピーしたかどうか</returns>
+		private bool CopySaveDataToFolder(VersionInfo[] verList, string psDir)
+		{
 			// An empty list copies nothing and shows no dialog.
 			if (verList.Length > 0)
 			{
-				string drive = (string)driveSComboBox.SelectedItem;
-				string psDir = drive + @"PSP\SAVEDATA\";
 				SortedList fileCopyList = new SortedList();
 				foreach (VersionInfo vi in verList)
 				{
@@ -237,14 +275,14 @@ namespace PSP_SAVEDATA_BANK
 						if (pForm.ShowDialog() != DialogResult.OK)
 						{
 							Utils.ShowErrorMessageRes("OneSdCopyErrorMsg");
-							return;
+							return false;
 						}
 						pForm.Dispose();
-						ReSetPspListView();
+						return true;
 					}
 				}
 			}
-
+			return false;
 		}
 
 		private void searchTSButton_Click(object sender, EventArgs e)
@@ -609,6 +647,343 @@ namespace PSP_SAVEDATA_BANK
 				}
 			}
 		}
+
+		/// <summary>
+		/// PSPのリストで選択したセーブデータをメモリースティックから削除する
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void delPspMenuItem_Click(object sender, EventArgs e)
+		{
+			if (pspListView.SelectedItems.Count > 0 && Utils.ShowFormattedConfirmMessage(
+					"DelConfirmMsgP", pspListView.SelectedItems.Count) == DialogResult.Yes)
+			{
+				string psDir = (string)driveSComboBox.SelectedItem + @"PSP\SAVEDATA\";
+				try
+				{
+					foreach (ListViewItem item in pspListView.SelectedItems)
+					{
+						Utils.DeleteFolderToRecycleBin(psDir + ((SaveData)item.Tag).SaveDataIDstr, false);
+					}
+				}
+				catch (Exception ex)
+				{
+					Utils.OutputExceptionLog(ex);
+				}
+				ReSetPspListView();
+			}
+		}
+
+		private void pPspMenuItem_Click(object sender, EventArgs e)
+		{
+			OpenVersionInfoPropertiesFormOnPspListView();
+		}
+
+		private void pspListView_ColumnClick(object sender, ColumnClickEventArgs e)
+		{
+			SortPspListView(e.Column);
+		}
+
+		private void pspListView_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			SetEnabledOfListCommands();
+		}
+
+		private void pspListView_Leave(object sender, EventArgs e)
+		{
+			// The selection stays when the list loses focus, so the commands keep their state.
+		}
+
+		private void cMenuForPspListView_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			SetEnabledOfListCommands();
+		}
+
+		#region バージョンリスト操作
+
+		private void listView_DoubleClick(object sender, EventArgs e)
+		{
+			OpenVersionInfoPropertiesForm(listView);
+		}
+
+		private void pVerMenuItem_Click(object sender, EventArgs e)
+		{
+			OpenVersionInfoPropertiesForm(listView);
+		}
+
+		private void listView_ColumnClick(object sender, ColumnClickEventArgs e)
+		{
+			SortListView(e.Column);
+		}
+
+		private void listView_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			SetEnabledOfListCommands();
+		}
+
+		private void listView_Leave(object sender, EventArgs e)
+		{
+			// The selection stays when the list loses focus, so the commands keep their state.
+		}
+
+		private void cMenuForListView_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			SetEnabledOfListCommands();
+		}
+
+		/// <summary>
+		/// リストの選択に対して働くコマンドを、働けるときだけ有効にする
+		/// </summary>
+		private void SetEnabledOfListCommands()
+		{
+			bool hasDrive = driveSComboBox.SelectedIndex >= 0;
+			int count = listView.SelectedItems.Count;
+			toPspVerMenuItem.Enabled = fileToPSPTSButton.Enabled = hasDrive && count > 0;
+			expVerMenuItem.Enabled = exportTSButton.Enabled = exportTSMenuItem.Enabled = count > 0;
+			delVerMenuItem.Enabled = count > 0;
+			pVerMenuItem.Enabled = delOldVerMenuItem.Enabled = delOtherVerMenuItem.Enabled =
+				count == 1 && ((SaveData)listView.SelectedItems[0].Tag).GetVersionInfo(sdm, false) != null;
+			delPspMenuItem.Enabled = pspListView.SelectedItems.Count > 0;
+			exceptPspMenuItem.Enabled = pPspMenuItem.Enabled = pspListView.SelectedItems.Count == 1;
+			openFolderPspMenuItem.Enabled = hasDrive;
+		}
+
+		private void listView_ItemDrag(object sender, ItemDragEventArgs e)
+		{
+			// The payload is what treeView_DragDrop (tags) and pspListView_DragDrop (stick) accept.
+			VersionInfo[] verList = GetVersionInfoes(listView.SelectedItems);
+			if (verList.Length > 0)
+			{
+				listView.DoDragDrop(verList, DragDropEffects.Copy);
+			}
+		}
+
+		private void allSelectVerMenuItem_Click(object sender, EventArgs e)
+		{
+			AllSelectItems(listView);
+		}
+
+		/// <summary>
+		/// リストのすべてを選択する
+		/// </summary>
+		/// <param name="lview">リストビュー</param>
+		private void AllSelectItems(ListView lview)
+		{
+			foreach (ListViewItem item in lview.Items)
+			{
+				item.Selected = true;
+			}
+		}
+
+		/// <summary>
+		/// 選択したバージョンを削除する
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void delVerMenuItem_Click(object sender, EventArgs e)
+		{
+			VersionInfo[] verList = GetVersionInfoes(listView.SelectedItems);
+			if (verList.Length > 0 && Utils.ShowFormattedConfirmMessage(
+					"DelConfirmMsgV", verList.Length) == DialogResult.Yes)
+			{
+				foreach (VersionInfo vi in verList)
+				{
+					vi.Delete();
+				}
+				sdm.AcceptChanges();
+				SetGameListView();
+				RefreshAllNode();
+			}
+		}
+
+		private void restoreTSButton_Click(object sender, EventArgs e)
+		{
+			// Every version now listed goes back to the stick after one confirmation.
+			if (listView.Items.Count > 0 && Utils.ShowFormattedConfirmMessage(
+					"RestoreConfirmMsg", listView.Items.Count) == DialogResult.Yes)
+			{
+				CopySaveDataToPsp(GetVersionInfoes(listView.Items));
+			}
+		}
+
+		private void exportTSMenuItem_Click(object sender, EventArgs e)
+		{
+			ExportSaveData();
+		}
+
+		private void exportTSButton_Click(object sender, EventArgs e)
+		{
+			ExportSaveData();
+		}
+
+		private void expVerMenuItem_Click(object sender, EventArgs e)
+		{
+			ExportSaveData();
+		}
+
+		/// <summary>
+		/// 選択したバージョンのセーブデータを 選んだフォルダにエクスポートする
+		/// </summary>
+		private void ExportSaveData()
+		{
+			if (listView.SelectedItems.Count > 0 && exportFolderBrowserDialog.ShowDialog() == DialogResult.OK)
+			{
+				CopySaveDataToFolder(GetVersionInfoes(listView.SelectedItems),
+					exportFolderBrowserDialog.SelectedPath + "\\");
+			}
+		}
+
+		private void importTSButton_Click(object sender, EventArgs e)
+		{
+			ImportSaveDataFromFolder();
+		}
+
+		#endregion
+
+		#region 表示形式と並べ替え
+
+		private void tileViewMSMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Tile);
+		}
+
+		private void thumbViewMSMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.LargeIcon);
+		}
+
+		private void detailViewMSMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Details);
+		}
+
+		private void tileViewSMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Tile);
+		}
+
+		private void thumbViewSMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.LargeIcon);
+		}
+
+		private void detailViewSMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Details);
+		}
+
+		private void tileViewVerMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Tile);
+		}
+
+		private void thumbViewVerMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.LargeIcon);
+		}
+
+		private void detailViewVerMenuItem_Click(object sender, EventArgs e)
+		{
+			ChangeListViewMode(View.Details);
+		}
+
+		/// <summary>
+		/// 両方のリストの表示形式を変え、各メニューのチェックを合わせる
+		/// </summary>
+		/// <param name="view">表示形式</param>
+		private void ChangeListViewMode(View view)
+		{
+			listView.View = view;
+			pspListView.View = view;
+			int index = (view == View.Tile ? 0 : (view == View.LargeIcon ? 1 : 2));
+			CheckOneMenuItem(index, tileViewMSMenuItem, thumbViewMSMenuItem, detailViewMSMenuItem);
+			CheckOneMenuItem(index, tileViewSMenuItem, thumbViewSMenuItem, detailViewSMenuItem);
+			CheckOneMenuItem(index, tileViewVerMenuItem, thumbViewVerMenuItem, detailViewVerMenuItem);
+			CheckOneMenuItem(index, tilePspMenuItem, thumbPspMenuItem, detailPspMenuItem);
+		}
+
+		/// <summary>
+		/// index番目のメニューだけをチェックする
+		/// </summary>
+		private void CheckOneMenuItem(int index, params ToolStripMenuItem[] items)
+		{
+			for (int i = 0; i < items.Length; i++)
+			{
+				items[i].Checked = (i == index);
+			}
+		}
+
+		private void sortTitleVerMenuItem_Click(object sender, EventArgs e)
+		{
+			SortListView(0);
+		}
+
+		private void sortDateVerMenuItem_Click(object sender, EventArgs e)
+		{
+			SortListView(1);
+		}
+
+		private void sortSizeVerMenuItem_Click(object sender, EventArgs e)
+		{
+			SortListView(2);
+		}
+
+		private void sortInfoVerMenuItem_Click(object sender, EventArgs e)
+		{
+			SortListView(3);
+		}
+
+		private void sortDescVerMenuItem_Click(object sender, EventArgs e)
+		{
+			SortListView(4);
+		}
+
+		/// <summary>
+		/// バージョンリストの並べ替え（同じ列なら逆順、別の列なら昇順）
+		/// </summary>
+		/// <param name="column">列番号</param>
+		private void SortListView(int column)
+		{
+			listView_sortorder = NextSortOrder(listView_sorting_column, listView_sortorder, column);
+			listView_sorting_column = column;
+			listView.ListViewItemSorter = new ListViewItemComparer(column, listView_sortorder);
+			SortMenuChangeForListView(column);
+		}
+
+		/// <summary>
+		/// PSPリストの並べ替え（同じ列なら逆順、別の列なら昇順）
+		/// </summary>
+		/// <param name="column">列番号</param>
+		private void SortPspListView(int column)
+		{
+			pspListView_sortorder = NextSortOrder(pspListView_sorting_column, pspListView_sortorder, column);
+			pspListView_sorting_column = column;
+			pspListView.ListViewItemSorter = new ListViewItemComparer(column, pspListView_sortorder);
+			SortMenuChangeForPspListView(column);
+		}
+
+		/// <summary>
+		/// ソート中の列をもう一度クリックすると逆順、別の列は昇順
+		/// </summary>
+		private static SortOrder NextSortOrder(int sortingColumn, SortOrder sortorder, int column)
+		{
+			return (column == sortingColumn && sortorder == SortOrder.Ascending
+				? SortOrder.Descending : SortOrder.Ascending);
+		}
+
+		private void SortMenuChangeForListView(int column)
+		{
+			CheckOneMenuItem(column, sortTitleVerMenuItem, sortDateVerMenuItem, sortSizeVerMenuItem,
+				sortInfoVerMenuItem, sortDescVerMenuItem);
+		}
+
+		private void SortMenuChangeForPspListView(int column)
+		{
+			CheckOneMenuItem(column, sortTitlePspMenuItem, sortDatePspMenuItem, sortSizePspMenuItem,
+				sortInfoPspMenuItem, sortDescPspMenuItem);
+		}
+
+		#endregion
 	}
 
 

@@ -185,8 +185,10 @@ namespace PSP_SAVEDATA_BANK
             {
                 this.size = Utils.GetFolderSize(path);
                 // The version date is PARAM.SFO's write time, not the folder's, so copying the
-                // folder elsewhere keeps the same version key.
-                this.saveDate = File.GetLastWriteTime(path + "\\PARAM.SFO");
+                // folder elsewhere keeps the same version key. It is cut to the whole second, the
+                // precision of the version folder name and of the version lookup.
+                DateTime writeTime = File.GetLastWriteTime(path + "\\PARAM.SFO");
+                this.saveDate = writeTime.AddTicks(-(writeTime.Ticks % TimeSpan.TicksPerSecond));
             }
             catch (Exception ex)
             {

@@ -206,7 +206,7 @@ namespace PSP_SAVEDATA_BANK
             foreach (string s in paramList)
             {
                 FileInfo fi = new FileInfo(s);
-                pathList.Add(fi.DirectoryName);
+                pathList.Add(NormalizePath(fi.DirectoryName));
             }
 
             // Each version record must match exactly one PARAM.SFO folder under the data root;
@@ -214,15 +214,15 @@ namespace PSP_SAVEDATA_BANK
             foreach (DataRow dr in this.sdm.DataS.Tables["T_VersionInfo"].Rows)
             {
                 VersionInfo ver = new VersionInfo(dr);
-                String path = this.userdata.DataRoot + "\\" + ver.GetDataFolder();
+                String path = NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder());
                 if (pathList.Contains(path))
                 {
                     pathList.Remove(path);
                 }
                 else
                 {
-                    // Stops at the first record without a folder; the paths are compared as exact
-                    // strings.
+                    // Stops at the first record without a folder; the paths are compared as full
+                    // paths with one kind of separator.
                     return true;
                 }
             }
@@ -250,13 +250,13 @@ namespace PSP_SAVEDATA_BANK
             foreach (string s in paramList)
             {
                 FileInfo fi = new FileInfo(s);
-                pathList.Add(fi.DirectoryName);
+                pathList.Add(NormalizePath(fi.DirectoryName));
             }
 
             foreach (DataRow dr in this.sdm.DataS.Tables["T_VersionInfo"].Rows)
             {
                 VersionInfo ver = new VersionInfo(dr);
-                String path = this.userdata.DataRoot + "\\" + ver.GetDataFolder();
+                String path = NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder());
                 if (pathList.Contains(path))
                 {
                     pathList.Remove(path);
@@ -282,7 +282,7 @@ namespace PSP_SAVEDATA_BANK
                     VersionInfo ver = save.GetVersionInfo(this.sdm, true);
                     // Moves an unrecorded folder to the path its new record expects so the next
                     // check finds it.
-                    if (p != this.userdata.DataRoot + "\\" + ver.GetDataFolder())
+                    if (p != NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder()))
                     {
                         Directory.Move(p, this.userdata.DataRoot + "\\" + ver.GetDataFolder());
                     }
@@ -297,6 +297,14 @@ namespace PSP_SAVEDATA_BANK
             }
 
             return flag;
+        }
+
+        /// <summary>
+        /// 比較のため、区切り文字をそろえたフォルダのフルパスを返す
+        /// </summary>
+        private static string NormalizePath(string path)
+        {
+            return Path.GetFullPath(path.Replace('\\', Path.DirectorySeparatorChar));
         }
 
     }
