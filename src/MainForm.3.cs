@@ -348,14 +348,15 @@ namespace PSP_SAVEDATA_BANK
 				{
 					if (File.Exists(imagepath))
 					{
-						// Read through the file layer, which resolves the path, and keep the
-						// stream open while the image is in use.
+						// Read through the file layer, which resolves the path. The list gets a
+						// copy, because it may draw from the image it was given after this
+						// method has disposed the loaded one.
 						using (FileStream fs = File.OpenRead(imagepath))
 						{
 							Image img = Image.FromStream(fs);
 							try
 							{
-								lview.LargeImageList.Images.Add(sdpath, img);
+								lview.LargeImageList.Images.Add(sdpath, new Bitmap(img));
 							}
 							finally
 							{

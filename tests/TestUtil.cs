@@ -22,19 +22,37 @@ namespace PSP_SAVEDATA_BANK.Tests
 			Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
 		}
 
-		/// <summary>Runs the action on a new thread with no synchronization context, so that
-		/// Windows Forms installs its own and background workers report back to it.</summary>
+		/// <summary>The one thread that all windows of the test run live on: it starts with no
+		/// synchronization context, so Windows Forms installs its own and background workers
+		/// report back to it.</summary>
+		private static readonly System.Collections.Concurrent.BlockingCollection<Action> work =
+			new System.Collections.Concurrent.BlockingCollection<Action>();
+
+		private static readonly Thread uiThread = StartUiThread();
+
+		private static Thread StartUiThread()
+		{
+			Thread thread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+			thread.IsBackground = true;
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			return thread;
+		}
+
+		/// <summary>Runs the action on the UI thread and waits for it.</summary>
 		public static void Run(Action action)
 		{
 			Exception error = null;
-			Thread thread = new Thread(() =>
+			using (ManualResetEvent done = new ManualResetEvent(false))
 			{
-				try { action(); }
-				catch (Exception ex) { error = ex; }
-			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
+				work.Add(() =>
+				{
+					try { action(); }
+					catch (Exception ex) { error = ex; }
+					finally { done.Set(); }
+				});
+				done.WaitOne();
+			}
 			if (error != null)
 				throw new Exception("UI thread failed: " + error, error);
 		}
@@ -155,6 +173,11 @@ namespace PSP_SAVEDATA_BANK.Tests
 		{
 			UserDataSetting u = new UserDataSetting();
 			u.DataRoot = DataRoot;
+			// The window's size and splitters as a closed window stores them.
+			u.MainFormSize = new System.Drawing.Size(1000, 700);
+			u.VSplitterDistanceRatio = 0.25;
+			u.HSplitterDistanceRatio1 = 0.6;
+			u.HSplitterDistanceRatio2 = 0.3;
 			return u;
 		}
 
@@ -162,6 +185,34 @@ namespace PSP_SAVEDATA_BANK.Tests
 		public void WriteConfig(UserDataSetting u)
 		{
 			Utils.SaveXMLConfig(ConfigFile, typeof(UserDataSetting), u);
+		}
+
+		/// <summary>Starts the main window with these settings (the bank in this sandbox by
+		/// default), runs the body on the window's thread and closes the window.</summary>
+		public void Run(Action<MainForm> body, UserDataSetting u = null)
+		{
+			WriteConfig(u ?? NewUserdata());
+			Ui.Run(() =>
+			{
+				MainForm form = null;
+				Ui.Answer(DialogResult.OK, () =>
+				{
+					form = new MainForm();
+					form.Show();
+					Application.DoEvents();
+				});
+				try { body(form); }
+				finally { Ui.Answer(DialogResult.OK, () => { form.Close(); form.Dispose(); }); }
+			});
+		}
+
+		/// <summary>Puts the stand-in stick into the drive list and selects it, as
+		/// ReSetDriveCombo does for a removable drive.</summary>
+		public void SelectStick(MainForm form)
+		{
+			ToolStripComboBox combo = Ui.Get<ToolStripComboBox>(form, "driveSComboBox");
+			combo.Items.Add(Stick);
+			combo.SelectedItem = Stick;
 		}
 
 		public static string ConfigFile
