@@ -16,16 +16,15 @@ namespace PSP_SAVEDATA_BANK.Tests
 				sb.Run(form =>
 				{
 					sb.SelectStick(form);
-					Assert.Equal(1, Ui.Get<ListView>(form, "pspListView").Items.Count);
-					Assert.Empty(Ui.Answer(DialogResult.OK, () => Ui.Click(form, "backupTSButton_Click")));
+					Assert.Single(Ui.Get<ListView>(form, "pspListView").Items);
+					Assert.Empty(sb.Backup(form));
 					Assert.True(Directory.Exists(Path.Combine(sb.DataRoot, "backup", "ULJM05000DATA00", "20240102030405")));
 					TreeView tree = Ui.Get<TreeView>(form, "treeView");
 					Assert.Single(tree.Nodes["backupNode"].Nodes["allBackupNode"].Nodes);
 					Assert.EndsWith("(1)", tree.SelectedNode.Text);
-					Assert.Equal(1, Ui.Get<ListView>(form, "listView").Items.Count);
+					Assert.Single(Ui.Get<ListView>(form, "listView").Items);
 
-					Assert.Equal(new[] { Utils.MsgRM.GetString("NewSdNotFoundMsg") },
-						Ui.Answer(DialogResult.OK, () => Ui.Click(form, "backupTSButton_Click")));
+					Assert.Equal(new[] { Utils.MsgRM.GetString("NewSdNotFoundMsg") }, sb.Backup(form));
 				});
 			}
 		}

@@ -215,6 +215,15 @@ namespace PSP_SAVEDATA_BANK.Tests
 			combo.SelectedItem = Stick;
 		}
 
+		/// <summary>Backs up the stand-in stick with the backup button, as the user does;
+		/// returns the texts of the message boxes it showed.</summary>
+		public List<string> Backup(MainForm form)
+		{
+			if (!Ui.Get<ToolStripComboBox>(form, "driveSComboBox").Items.Contains(Stick))
+				SelectStick(form);
+			return Ui.Answer(DialogResult.OK, () => Ui.Click(form, "backupTSButton_Click"));
+		}
+
 		public static string ConfigFile
 		{
 			get { return Path.Combine(Application.StartupPath, "pspsdb." + Environment.UserName + ".config"); }
