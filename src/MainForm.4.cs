@@ -518,6 +518,7 @@ namespace PSP_SAVEDATA_BANK
         restoreTSButton.Enabled = false;
         toPspVerMenuItem.Enabled = false;
       }
+      SetEnabledOfListCommands();
     }
 
     private void delBkTSMenuItem_Click(object sender, EventArgs e) {
@@ -712,12 +713,19 @@ namespace PSP_SAVEDATA_BANK
       ctInfo.Insert();
       sdm.AcceptChanges();
 
-      TreeNode parentNode = treeView.Nodes["categoryNode"];
-      TreeNode node = new TreeNode(ctInfo.Category);
-      node.Name = ctInfo.CgID.ToString();
-      node.Tag = ctInfo;
-      node.ToolTipText = ctInfo.Memo;
-      node.ContextMenuStrip = cMenuForCgNode;
+      AddNodeAndEdit(treeView.Nodes["categoryNode"], ctInfo.CgID.ToString(), ctInfo.Category, ctInfo, ctInfo.Memo, cMenuForCgNode);
+    }
+
+    /// <summary>
+    /// 新しいカテゴリ・タグのノードを追加し、名称編集に入る
+    /// </summary>
+    private void AddNodeAndEdit(TreeNode parentNode, string key, string text, object tag, string memo, ContextMenuStrip menu)
+    {
+      TreeNode node = new TreeNode(text);
+      node.Name = key;
+      node.Tag = tag;
+      node.ToolTipText = memo;
+      node.ContextMenuStrip = menu;
       parentNode.Nodes.Add(node);
       parentNode.Expand();
       // 直接名称編集に入る
@@ -1176,16 +1184,7 @@ namespace PSP_SAVEDATA_BANK
       tagInfo.Insert();
       sdm.AcceptChanges();
 
-      TreeNode parentNode = treeView.Nodes["tagNode"];
-      TreeNode node = new TreeNode(tagInfo.TagName);
-      node.Name = tagInfo.TagID.ToString();
-      node.Tag = tagInfo;
-      node.ToolTipText = tagInfo.Memo;
-      node.ContextMenuStrip = cMenuForTagNode;
-      parentNode.Nodes.Add(node);
-      parentNode.Expand();
-      // 直接名称編集に入る
-      node.BeginEdit();
+      AddNodeAndEdit(treeView.Nodes["tagNode"], tagInfo.TagID.ToString(), tagInfo.TagName, tagInfo, tagInfo.Memo, cMenuForTagNode);
     }
 
     private void delTagTSMenuItem_Click(object sender, EventArgs e)
