@@ -98,10 +98,12 @@ namespace PSP_SAVEDATA_BANK
 				TreeNode selectedNode = GetTreeNodeByKeyStr(treeView, userdata.SelectedNode);
 				if (selectedNode != null)
 				{
-					// The newest-version menu is enabled only for backup/import and tag nodes,
-					// which are the nodes whose Tag is BackupInfo or TagInfo.
+					// The newest-version menu is enabled only for backup/import, tag and search
+					// nodes, which are the nodes whose Tag is BackupInfo or TagInfo or the search
+					// result's Int32.
 					onlyNewestVerMenuItem.Enabled = selectedNode.Tag != null && (selectedNode.Tag.GetType() == typeof(BackupInfo)
-																				|| selectedNode.Tag.GetType() == typeof(TagInfo));
+																				|| selectedNode.Tag.GetType() == typeof(TagInfo)
+																				|| (selectedNode.Tag is int && (int)selectedNode.Tag == (int)NodeInfo.SearchResult));
 					treeView.SelectedNode = selectedNode;
 				}
 			}
@@ -779,8 +781,19 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		private void ResetRecentBackupNode()
 		{
-			TreeNode recentBNode = treeView.Nodes["backupNode"].Nodes["recentBackupNode"];
-			TreeNode allBNode = treeView.Nodes["backupNode"].Nodes["allBackupNode"];
+			ResetRecentBackupNode(treeView.Nodes["backupNode"].Nodes["recentBackupNode"],
+									treeView.Nodes["backupNode"].Nodes["allBackupNode"]);
+			ResetRecentBackupNode(treeView.Nodes["importNode"].Nodes["recentImportNode"],
+									treeView.Nodes["importNode"].Nodes["allImportNode"]);
+		}
+
+		/// <summary>
+		/// 最近ノードをすべてノードから補充する
+		/// </summary>
+		/// <param name="recentBNode">最近ノード</param>
+		/// <param name="allBNode">すべてノード</param>
+		private void ResetRecentBackupNode(TreeNode recentBNode, TreeNode allBNode)
+		{
 			// Refills the recent list from the top of the all list after deletions, up to
 			// RecentNum. Keys already present are skipped, so no duplicates are added.
 			if (recentBNode.Nodes.Count < userdata.RecentNum && recentBNode.Nodes.Count < allBNode.Nodes.Count)

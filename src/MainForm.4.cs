@@ -741,6 +741,8 @@ namespace PSP_SAVEDATA_BANK
     {
       CategoryInfo ctInfo = (CategoryInfo)node.Tag;
       DeleteNodeAndInfo(node, ctInfo, ctInfo.Category);
+      // 分類なしノードの再作成（ゲーム数）
+      SetCategoryNode(treeView.Nodes["categoryNode"].Nodes["unsetCategoryNode"], null);
     }
 
     /// <summary>

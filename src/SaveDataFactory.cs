@@ -284,6 +284,7 @@ namespace PSP_SAVEDATA_BANK
                     // check finds it.
                     if (p != NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder()))
                     {
+                        Directory.CreateDirectory(Path.GetDirectoryName(NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder())));
                         Directory.Move(p, this.userdata.DataRoot + "\\" + ver.GetDataFolder());
                     }
                 }

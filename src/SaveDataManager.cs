@@ -572,9 +572,10 @@ public class SaveDataManager {
             switch (sOpt.DateType) {
                 case SearchDateType.Term:
                     // The dates use an invariant M/d/yy literal between # signs, so the filter
-                    // parses the same whatever the culture. Only the date part is written.
+                    // parses the same whatever the culture. Only the date part is written, so the
+                    // end is the midnight after the last day, which keeps that day's saves.
                     strDate += "SaveDate >= " + sOpt.FromDate.ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
-                    strDate += " AND SaveDate <= " + sOpt.ToDate.ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
+                    strDate += " AND SaveDate < " + sOpt.ToDate.AddDays(1d).ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
                     break;
 
                 case SearchDateType.Before:
@@ -591,7 +592,7 @@ public class SaveDataManager {
                     // up to now.
                     DateTime mdt = nowdt.AddDays(-1d * sOpt.RecentDays);
                     strDate += "SaveDate >= " + mdt.ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
-                    strDate += " AND SaveDate <= " + nowdt.ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
+                    strDate += " AND SaveDate < " + nowdt.AddDays(1d).ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
                     break;
             }
             strFilter += (strFilter == string.Empty ? string.Empty : " AND ") + "(" + strDate + ")";
