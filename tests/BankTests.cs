@@ -14,7 +14,9 @@ namespace PSP_SAVEDATA_BANK.Tests
 		{
 			using (Sandbox sb = new Sandbox())
 			{
-				sb.AddSave(sb.SaveDir, "ULJM05000DATA00", "Game A", new DateTime(2024, 1, 2, 3, 4, 5));
+				string dir = sb.AddSave(sb.SaveDir, "ULJM05000DATA00", "Game A", new DateTime(2024, 1, 2, 3, 4, 5));
+				// A write time with a fraction of a second, as files written here have.
+				File.SetLastWriteTime(Path.Combine(dir, "PARAM.SFO"), new DateTime(2024, 1, 2, 3, 4, 5, 250));
 				sb.Run(form =>
 				{
 					sb.SelectStick(form);
