@@ -282,10 +282,11 @@ namespace PSP_SAVEDATA_BANK
                     VersionInfo ver = save.GetVersionInfo(this.sdm, true);
                     // Moves an unrecorded folder to the path its new record expects so the next
                     // check finds it.
-                    if (p != NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder()))
+                    string target = NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder());
+                    if (p != target)
                     {
-                        Directory.CreateDirectory(Path.GetDirectoryName(NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder())));
-                        Directory.Move(p, this.userdata.DataRoot + "\\" + ver.GetDataFolder());
+                        Directory.CreateDirectory(Path.GetDirectoryName(target));
+                        Directory.Move(p, target);
                     }
                 }
                 flag = true;
