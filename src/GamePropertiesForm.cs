@@ -96,6 +96,13 @@ namespace PSP_SAVEDATA_BANK
 		/// <param name="e"></param>
 		private void okButton_Click(object sender, EventArgs e)
 		{
+			// The game list keeps its "all" row first by sorting, so a blank title is refused.
+			if (titleTextBox.Text == string.Empty)
+			{
+				Utils.ShowErrorMessageRes("GameTitleEmptyErrorMsg");
+				titleTextBox.Focus();
+				return;
+			}
 			if (titleTextBox.Text != _gameInfo.Title || memoTextBox.Text != _gameInfo.Memo)
 			{
 				_gameInfo.Title = titleTextBox.Text;

@@ -19,6 +19,10 @@ namespace PSP_SAVEDATA_BANK
     /// </summary>
     private void SetGameListView()
     {
+      // A delete may move a save's CurVerID; the view evaluates VerID=Parent.CurVerID again only
+      // when its filter string changes, so it is cleared before the node's filter is set.
+      sdm.VerView.RowFilter = string.Empty;
+
       // Dispatches on the runtime type name of the node's Tag, so a renamed class silently falls
       // through to default and leaves the lists unchanged. Int32 tags mark the fixed nodes
       // identified by NodeInfo values.
@@ -558,7 +562,7 @@ namespace PSP_SAVEDATA_BANK
 
     private void cMenuForBkNode_Opening(object sender, CancelEventArgs e)
     {
-      cMenuForBkNode.Tag = treeView.GetNodeAt( cMenuForBkNode.SourceControl.PointToClient(Control.MousePosition) );
+      cMenuForBkNode.Tag = treeView.GetNodeAt( treeView.PointToClient(Control.MousePosition) );
     }
 
     private void allAToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -628,7 +632,7 @@ namespace PSP_SAVEDATA_BANK
 
     private void cMenuForCgNode_Opening(object sender, CancelEventArgs e)
     {
-      TreeNode clickNode = treeView.GetNodeAt(cMenuForCgNode.SourceControl.PointToClient(Control.MousePosition));
+      TreeNode clickNode = treeView.GetNodeAt(treeView.PointToClient(Control.MousePosition));
       cMenuForCgNode.Tag = clickNode;
 
       TreeNode cgRoot = treeView.Nodes["categoryNode"];
@@ -1152,7 +1156,7 @@ namespace PSP_SAVEDATA_BANK
 
     private void cMenuForTagNode_Opening(object sender, CancelEventArgs e)
     {
-      TreeNode clickNode = treeView.GetNodeAt(cMenuForTagNode.SourceControl.PointToClient(Control.MousePosition));
+      TreeNode clickNode = treeView.GetNodeAt(treeView.PointToClient(Control.MousePosition));
       cMenuForTagNode.Tag = clickNode;
 
       TreeNode tagRoot = treeView.Nodes["tagNode"];

@@ -123,12 +123,13 @@ namespace PSP_SAVEDATA_BANK.Tests
 				sb.Run(form =>
 				{
 					ListView versions = List(form);
-					Ui.Click(form, "allAToolStripMenuItem_Click");
+					Ui.Click(form, "curCToolStripMenuItem_Click");
 					Select(versions, Item(versions, A0v2));
 					Assert.Single(Ui.Answer(DialogResult.Yes, () => Ui.Click(form, "delVerMenuItem_Click")));
 					Assert.False(Directory.Exists(sb.Folder(A0v2)));
 					Assert.Equal(Version(form, A0v1).VerID, Sdm(form).GetSaveDataInfoByFolderName(A0).CurVerID);
-					Assert.Equal(Sorted(A0v1, A0imp, A1v1, B0v1), Keys(versions));
+					// With newest versions only, the save's next version takes the deleted one's place.
+					Assert.Equal(Sorted(A0v1, A1v1, B0v1), Keys(versions));
 
 					Select(versions, Item(versions, B0v1));
 					Ui.Answer(DialogResult.Yes, () => Ui.Click(form, "delVerMenuItem_Click"));

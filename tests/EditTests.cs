@@ -58,6 +58,39 @@ namespace PSP_SAVEDATA_BANK.Tests
 			}
 		}
 
+		/// <summary>Opens the node's menu as the tree does on a right click over it: the pointer on
+		/// the node, then ContextMenuStrip.Show(treeView, point); returns the menu, closed again.</summary>
+		private static ContextMenuStrip RightClick(MainForm form, TreeNode node)
+		{
+			System.Drawing.Point p = new System.Drawing.Point(node.Bounds.X + node.Bounds.Width / 2, node.Bounds.Y + node.Bounds.Height / 2);
+			Cursor.Position = Tree(form).PointToScreen(p);
+			node.ContextMenuStrip.Show(Tree(form), p);
+			node.ContextMenuStrip.Close();
+			return node.ContextMenuStrip;
+		}
+
+		[Fact]
+		public void EachTreeMenuTakesTheNodeUnderThePointerAndShowsItsCommands()
+		{
+			using (Sandbox sb = new Sandbox())
+			{
+				sb.MakeBank();
+				sb.Run(form =>
+				{
+					TreeNode bk = Node(form, "backupNode", "allBackupNode").FirstNode;
+					Assert.Same(bk, RightClick(form, bk).Tag);
+					foreach (TreeNode node in new[] { Node(form, "categoryNode"), Node(form, "categoryNode", "Cat"), Node(form, "tagNode"), Node(form, "tagNode", "Tag") })
+					{
+						Assert.Same(node, RightClick(form, node).Tag);
+						string menu = node.Tag is TagInfo || node.Name == "tagNode" ? "Tag" : "Cg";
+						Assert.Equal(node.Tag != null, Ui.Get<ToolStripMenuItem>(form, "del" + menu + "TSMenuItem").Available);
+					}
+					// Of two tags, the first can move down but not up.
+					Assert.Equal(new[] { false, true }, new[] { "up", "down" }.Select(n => Ui.Get<ToolStripMenuItem>(form, n + "TagTSMenuItem").Enabled));
+				});
+			}
+		}
+
 		[Fact]
 		public void CategoriesAreAddedRenamedGivenAGameByDropUnlinkedAndDeleted()
 		{
@@ -154,7 +187,7 @@ namespace PSP_SAVEDATA_BANK.Tests
 		}
 
 		[Fact]
-		public void GameAndSavePropertiesSaveTitleAndMemo()
+		public void GameAndSavePropertiesSaveTitleAndMemoAndAnEmptyGameTitleIsRefused()
 		{
 			using (Sandbox sb = new Sandbox())
 			{
@@ -163,13 +196,16 @@ namespace PSP_SAVEDATA_BANK.Tests
 				{
 					ListView games = List(form, "gameListView"), saves = List(form, "sdListView");
 					Select(games, games.Items[1]);
-					Ui.Dialog<GamePropertiesForm>(() => Ui.Click(form, "pGameTSMenuItem_Click"), d =>
+					Assert.Equal(new[] { Msg("GameTitleEmptyErrorMsg") }, Ui.Dialog<GamePropertiesForm>(() => Ui.Click(form, "pGameTSMenuItem_Click"), d =>
 					{
 						Assert.Equal("ULJM05000", Ui.Get<TextBox>(d, "gameIDTextBox").Text);
+						Ui.Get<TextBox>(d, "titleTextBox").Text = string.Empty;
+						Ui.Click(d, "okButton_Click");
+						Assert.Equal(DialogResult.None, d.DialogResult);
 						Ui.Get<TextBox>(d, "titleTextBox").Text = "Game Alpha";
 						Ui.Get<TextBox>(d, "memoTextBox").Text = "game memo";
 						Ui.Click(d, "okButton_Click");
-					});
+					}));
 					Assert.Equal(new[] { "Game Alpha", "Game B" }, Texts(games));
 					Assert.Equal("game memo", games.Items[1].ToolTipText);
 					Assert.Equal("Game Alpha", Item(List(form), A0v2).Text);
