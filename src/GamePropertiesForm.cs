@@ -96,7 +96,8 @@ namespace PSP_SAVEDATA_BANK
 		/// <param name="e"></param>
 		private void okButton_Click(object sender, EventArgs e)
 		{
-			// The game list keeps its "all" row first by sorting, so a blank title is refused.
+			// A blank title would sort before the game list's "all" row, which the main window
+			// expects at index 0, so it is refused.
 			if (titleTextBox.Text == string.Empty)
 			{
 				Utils.ShowErrorMessageRes("GameTitleEmptyErrorMsg");
