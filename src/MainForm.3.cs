@@ -43,6 +43,9 @@ namespace PSP_SAVEDATA_BANK
 
 		private void MainForm_Load(object sender, EventArgs e)
 		{
+			// Windows raises Load once; Mono raises it again each time ShowInTaskbar re-creates the
+			// handle, and the bank is loaded only the first time.
+			if (sdm != null) return;
 			this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint,true);
 			this.Cursor = Cursors.WaitCursor;
@@ -220,11 +223,12 @@ namespace PSP_SAVEDATA_BANK
 			{
 				userdata = new UserDataSetting();
 				windowState = userdata.MainFormWState;
-				// With no saved settings, the ratios are taken from the designer layout, so a
-				// later save while minimized still has valid values.
-				vSplitterDistanceRatio = ((double)splitContainer1.SplitterDistance / (double)splitContainer1.Size.Width);
-				hSplitterDistanceRatio1 = ((double)splitContainer2.SplitterDistance / (double)splitContainer2.Size.Height);
-				hSplitterDistanceRatio2 = ((double)splitContainer3.SplitterDistance / (double)splitContainer3.Size.Height);
+				// With no saved settings, the ratios are taken from the designer layout, both in the
+				// fields and in userdata, so a later save or restore while minimized still has valid
+				// values.
+				userdata.VSplitterDistanceRatio = vSplitterDistanceRatio = ((double)splitContainer1.SplitterDistance / (double)splitContainer1.Size.Width);
+				userdata.HSplitterDistanceRatio1 = hSplitterDistanceRatio1 = ((double)splitContainer2.SplitterDistance / (double)splitContainer2.Size.Height);
+				userdata.HSplitterDistanceRatio2 = hSplitterDistanceRatio2 = ((double)splitContainer3.SplitterDistance / (double)splitContainer3.Size.Height);
 			}
 		}
 

@@ -401,21 +401,27 @@ namespace PSP_SAVEDATA_BANK
             mForm.Size = new Size(w, h);
             mForm.Location = new Point(x, y);
 
-            // Element 0 is the program path; only an exact, case-sensitive "-s" starts minimized,
-            // overriding the stored state.
-            if (Array.IndexOf<string>(Environment.GetCommandLineArgs(), "-s") != -1)
-            {// "-s"が指定された場合は最小化で起動する
-                mForm.WindowState = FormWindowState.Minimized;
-            }
-            else
+            // The state and the taskbar entry are applied once Load has returned: Mono ignores a
+            // state set while the form loads and never maps a handle re-created then. The taskbar
+            // entry goes first, so its re-created handle is not made minimized.
+            mForm.BeginInvoke((MethodInvoker)delegate
             {
-                mForm.WindowState = mainFormWState;
-            }
-            // WindowState=最小化でかつ、タスクトレイに最小化の場合はShowInTaskbar=falseとする
-            if (mainFormWState == FormWindowState.Minimized && hideInTaskbar == true)
-            {
-                mForm.ShowInTaskbar = false;
-            }
+                // WindowState=最小化でかつ、タスクトレイに最小化の場合はShowInTaskbar=falseとする
+                if (mainFormWState == FormWindowState.Minimized && hideInTaskbar == true)
+                {
+                    mForm.ShowInTaskbar = false;
+                }
+                // Element 0 is the program path; only an exact, case-sensitive "-s" starts minimized,
+                // overriding the stored state.
+                if (Array.IndexOf<string>(Environment.GetCommandLineArgs(), "-s") != -1)
+                {// "-s"が指定された場合は最小化で起動する
+                    mForm.WindowState = FormWindowState.Minimized;
+                }
+                else
+                {
+                    mForm.WindowState = mainFormWState;
+                }
+            });
         }
 
         // FormLocationのプロパティ格納処理
