@@ -161,6 +161,9 @@ namespace PSP_SAVEDATA_BANK {
             this.toolStripSeparator10 = new ToolStripSeparator();
             this.pCgMenuItem = new ToolStripMenuItem();
             this.notifyIcon = new NotifyIcon(this.components);
+            // Mono's NotifyIcon(IContainer) does not join the container as Windows' does; joined
+            // here, the icon leaves the tray when the form is disposed.
+            this.components.Add(this.notifyIcon);
             this.cMenuForNotifyIcon = new ContextMenuStrip(this.components);
             this.resizeNITSMenuItem = new ToolStripMenuItem();
             this.toolStripSeparator14 = new ToolStripSeparator();

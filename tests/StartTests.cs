@@ -96,8 +96,12 @@ namespace PSP_SAVEDATA_BANK.Tests
 					bool versionShown = false;
 					Ui.Dialog<VersionForm>(() => Ui.Click(form, "versionNITSMenuItem_Click"), v => { versionShown = true; v.Close(); });
 					Assert.True(versionShown);
+					// Closing takes the icon out of the tray with the window.
+					bool iconGone = false;
+					Ui.Get<NotifyIcon>(form, "notifyIcon").Disposed += (s, e) => iconGone = true;
 					Ui.Click(form, "exitNITSMenuItem_Click");
 					Assert.True(form.IsDisposed);
+					Assert.True(iconGone);
 				}));
 				Assert.False(((UserDataSetting)Utils.LoadXMLConfig(Sandbox.ConfigFile, typeof(UserDataSetting))).Psp_view);
 
