@@ -132,6 +132,7 @@ namespace PSP_SAVEDATA_BANK.Tests
 			{
 				UserDataSetting u = sb.NewUserdata();
 				u.MainFormWState = FormWindowState.Minimized;
+				u.HideInTaskbar = true;
 				sb.Run(form =>
 				{
 					// Loading ran to its end once, and the window left the taskbar for the tray.
