@@ -83,8 +83,8 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			// Equality is by BkID only; comparing with another type throws InvalidCastException.
-			return this.BkID == ((BackupInfo)obj).BkID;
+			// Equality is by BkID only; null or another type is not equal.
+			return (obj is BackupInfo) && this.BkID == ((BackupInfo)obj).BkID;
 		}
 
 		/// <summary>

@@ -65,8 +65,8 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			// Equality is by BdID only; an argument of another type throws on the cast.
-			return this.BdID == ((BkDataInfo)obj).BdID;
+			// Equality is by BdID only; null or another type is not equal.
+			return (obj is BkDataInfo) && this.BdID == ((BkDataInfo)obj).BdID;
 		}
 
 		/// <summary>

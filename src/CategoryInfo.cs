@@ -70,9 +70,8 @@ namespace PSP_SAVEDATA_BANK {
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			// Equality is by CgID only; a non-CategoryInfo argument throws InvalidCastException
-			// instead of returning false.
-			return this.CgID == ((CategoryInfo)obj).CgID;
+			// Equality is by CgID only; null or another type is not equal.
+			return (obj is CategoryInfo) && this.CgID == ((CategoryInfo)obj).CgID;
 		}
 
 		/// <summary>

@@ -64,7 +64,7 @@ namespace PSP_SAVEDATA_BANK {
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			return this.CgDataID == ((CgDataInfo)obj).CgDataID;
+			return (obj is CgDataInfo) && this.CgDataID == ((CgDataInfo)obj).CgDataID;
 		}
 
 		/// <summary>

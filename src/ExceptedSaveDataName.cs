@@ -69,13 +69,12 @@ namespace PSP_SAVEDATA_BANK
 
         public override bool Equals(Object obj)
         {
-            // Casts without a type check, so comparing with another type throws.
-            return (((ExceptedSaveDataName)(obj)).Text == text) && (((ExceptedSaveDataName)(obj)).pattern == pattern);
+            return (obj is ExceptedSaveDataName) && (((ExceptedSaveDataName)(obj)).Text == text) && (((ExceptedSaveDataName)(obj)).pattern == pattern);
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (text ?? string.Empty).GetHashCode() ^ pattern.GetHashCode();
         }
     }
 }

@@ -70,7 +70,7 @@ namespace PSP_SAVEDATA_BANK {
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			return this.GameID == ((GameInfo)obj).GameID;
+			return (obj is GameInfo) && this.GameID == ((GameInfo)obj).GameID;
 		}
 
 		/// <summary>

@@ -40,12 +40,11 @@ namespace PSP_SAVEDATA_BANK
                 long j = (long)((ListViewItem)y).SubItems[col].Tag;
                 if (sortorder == SortOrder.Ascending)
                 {
-                    // The long difference is cast to int, e.g. sizes differing by 2^32 give 0.
-                    return (int)(i - j);
+                    return i.CompareTo(j);
                 }
                 else
                 {
-                    return (int)(j - i);
+                    return j.CompareTo(i);
                 }
             }
             else

@@ -857,22 +857,28 @@ namespace PSP_SAVEDATA_BANK
     {
       try {
         // Saved as a ratio, so the layout scales with the window. For example, 300 of 1200 pixels
-        // is 0.25. The catch covers a zero size, such as while minimized.
-        userdata.VSplitterDistanceRatio = (double)splitContainer1.SplitterDistance / splitContainer1.Size.Width;
+        // is 0.25. A zero size, such as while minimized, gives no ratio and is skipped.
+        if (splitContainer1.Size.Width > 0) {
+          userdata.VSplitterDistanceRatio = (double)splitContainer1.SplitterDistance / splitContainer1.Size.Width;
+        }
       } catch {}
     }
 
     private void splitContainer2_SplitterMoved(object sender, SplitterEventArgs e)
     {
       try {
-        userdata.HSplitterDistanceRatio1 = (double)splitContainer2.SplitterDistance / splitContainer2.Size.Height;
+        if (splitContainer2.Size.Height > 0) {
+          userdata.HSplitterDistanceRatio1 = (double)splitContainer2.SplitterDistance / splitContainer2.Size.Height;
+        }
       } catch {}
     }
 
     private void splitContainer3_SplitterMoved(object sender, SplitterEventArgs e)
     {
       try {
-        userdata.HSplitterDistanceRatio2 = (double)splitContainer3.SplitterDistance / splitContainer3.Size.Height;
+        if (splitContainer3.Size.Height > 0) {
+          userdata.HSplitterDistanceRatio2 = (double)splitContainer3.SplitterDistance / splitContainer3.Size.Height;
+        }
       } catch {}
     }
 

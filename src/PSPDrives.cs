@@ -103,9 +103,7 @@ namespace PSP_SAVEDATA_BANK
                         // Add never moves an existing one.
                         if (this.selected_drive == "")
                         {
-                            // The backing field is set directly, so Selected_driveinfo is not
-                            // updated here.
-                            this.selected_drive = nowdrive.Name;
+                            this.Selected_drive = nowdrive.Name;
                         }
                         flag_found_newdrive = true;
                     }
@@ -126,6 +124,7 @@ namespace PSP_SAVEDATA_BANK
 		{
 			this.drivelist.Clear();
 			this.selected_drive = "";
+			this.selected_driveinfo = null;
 			return this.Add();
 		}
 		/// <summary>
@@ -139,9 +138,9 @@ namespace PSP_SAVEDATA_BANK
 				int drivecount = this.drivelist.Count;
 				this.drivelist.Clear();
 				this.Add();
-				// Only a change in the drive count counts as a purge; the same number of drives
-				// with different letters returns false.
-				if (drivecount != this.drivelist.Count)
+				// A change in the drive count, or the loss of the selected drive, counts as a purge.
+				if (drivecount != this.drivelist.Count ||
+					(this.selected_drive != "" && !this.drivelist.Contains(this.selected_drive)))
 				{
 					if (!this.drivelist.Contains(this.selected_drive))
 					{
@@ -149,11 +148,12 @@ namespace PSP_SAVEDATA_BANK
 						{
 							// SortedList keeps keys in order, so the fallback is the
 							// alphabetically first drive.
-							this.selected_drive = (string)this.drivelist.GetKey(0);
+							this.Selected_drive = (string)this.drivelist.GetKey(0);
 						}
 						else
 						{
 							this.selected_drive = "";
+							this.selected_driveinfo = null;
 						}
 					}
 					return true;

@@ -274,6 +274,7 @@ namespace PSP_SAVEDATA_BANK
 						// list is reloaded.
 						if (pForm.ShowDialog() != DialogResult.OK)
 						{
+							pForm.Dispose();
 							Utils.ShowErrorMessageRes("OneSdCopyErrorMsg");
 							return false;
 						}

@@ -147,12 +147,14 @@ namespace PSP_SAVEDATA_BANK
 		{
 			try
 			{
-				// Exceptions are logged, not rethrown, so the worker itself reports no error.
+				// Exceptions are logged, not rethrown, and the job ends as failed, so the dialog
+				// closes with Abort.
 				bGWorkObj.DoWork(sender, e);
 			}
 			catch (Exception oe)
 			{
 				Utils.OutputExceptionLog(oe);
+				e.Result = false;
 			}
 		}
 

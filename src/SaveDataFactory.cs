@@ -79,6 +79,7 @@ namespace PSP_SAVEDATA_BANK
                         // backup, including the backup record.
                         if (progress.ShowDialog() != DialogResult.OK)
                         {
+                            progress.Dispose();
                             this.sdm.DataS.RejectChanges();
                             throw new ApplicationException("File Copy Error");
                         }
@@ -277,7 +278,10 @@ namespace PSP_SAVEDATA_BANK
                     // Source is guessed from the path: folders under a path containing "backup"
                     // are treated as from the device.
                     bool fromPSP = p.Contains("backup");
-                    SaveData save = new SaveData(p, fromPSP);
+                    SaveData save;
+                    try {
+                        save = new SaveData(p, fromPSP);
+                    } catch { continue; }
                     save.AutoCommit = false;
                     VersionInfo ver = save.GetVersionInfo(this.sdm, true);
                     // Moves an unrecorded folder to the path its new record expects so the next

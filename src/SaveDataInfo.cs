@@ -115,7 +115,7 @@ namespace PSP_SAVEDATA_BANK {
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			return this.SdID == ((SaveDataInfo)obj).SdID;
+			return (obj is SaveDataInfo) && this.SdID == ((SaveDataInfo)obj).SdID;
 		}
 
 		/// <summary>

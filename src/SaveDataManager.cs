@@ -265,7 +265,7 @@ public class SaveDataManager {
 
             if (subDS != null) {
                 string pathName = Application.StartupPath + @"\" +
-                    string.Format("diff_data_{0:d10}.{1}.xml", Environment.TickCount, Environment.UserName);
+                    string.Format("diff_data_{0:d19}.{1}.xml", DateTime.UtcNow.Ticks, Environment.UserName);
                 subDS.WriteXml(pathName, XmlWriteMode.DiffGram);
             }
         } catch (Exception err) {
@@ -293,11 +293,11 @@ public class SaveDataManager {
                     // compare creation time to the database file
                     //
                     if (File.GetCreationTime(pathName) > dbFileLTime) {
-                        // This takes the 10 digits that sit before ".<user>.xml". For user "bob"
-                        // the suffix ".bob.xml" is 8 characters long, so the digits start 18
-                        // characters from the end, which is 15 plus 3. Two files with the same
-                        // tick count would make Add throw.
-                        xmlList.Add(int.Parse(pathName.Substring(pathName.Length - 15 - Environment.UserName.Length, 10)), pathName);
+                        // This takes the time stamp between "diff_data_" (10 characters) and
+                        // ".<user>.xml" (5 plus the user name). Two files with the same stamp
+                        // would make Add throw.
+                        string fileName = Path.GetFileName(pathName);
+                        xmlList.Add(long.Parse(fileName.Substring(10, fileName.Length - 15 - Environment.UserName.Length)), pathName);
                     }
                 }
 
@@ -579,7 +579,8 @@ public class SaveDataManager {
                     break;
 
                 case SearchDateType.Before:
-                    strDate += "SaveDate <= " + sOpt.FromDate.ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
+                    // Like the term's end, the bound is the midnight after the chosen day.
+                    strDate += "SaveDate < " + sOpt.FromDate.AddDays(1d).ToString("#M/d/yy#", DateTimeFormatInfo.InvariantInfo);
                     break;
 
                 case SearchDateType.After:
@@ -656,9 +657,9 @@ public class SaveDataManager {
 
         // Section of Keyword Search
         if (sOpt.SearchWord != string.Empty) {
-            // Split with no arguments splits on any whitespace. Every word is ORed across every
-            // checked field.
-            string[] wordList = sOpt.SearchWord.Split();
+            // Splits on any whitespace, dropping the empty words that runs of it leave. Every word
+            // is ORed across every checked field.
+            string[] wordList = sOpt.SearchWord.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             string strFilterK = string.Empty;
 
             if (sOpt.ChkTitle) {
@@ -1047,7 +1048,7 @@ public class SaveDataManager {
 
         // create Primary Key
         DataColumn[] pk = new DataColumn[1];
-        pk[0] = table.Columns["CgDataID"];
+        pk[0] = table.Columns["CdID"];
         table.PrimaryKey = pk;
 
         // register

@@ -269,6 +269,10 @@ namespace PSP_SAVEDATA_BANK
                 // The history is kept when word search is off; only the active word is cleared.
                 this.userdata.SearchOption.SearchWord = String.Empty;
             }
+            this.userdata.SearchOption.ChkTitle = this.titleCheckBox.Checked;
+            this.userdata.SearchOption.ChkInfo = this.infoCheckBox.Checked;
+            this.userdata.SearchOption.ChkDesc = this.descCheckBox.Checked;
+            this.userdata.SearchOption.ChkMemo = this.memoCheckBox.Checked;
 
             //日付検索
             this.userdata.SearchOption.DateType = (SearchDateType)this.dateStypeComboBox.SelectedIndex;

@@ -64,8 +64,8 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			// Equality is by TdID only; comparing with another type throws InvalidCastException.
-			return this.TdID == ((TagDataInfo)obj).TdID;
+			// Equality is by TdID only; null or another type is not equal.
+			return (obj is TagDataInfo) && this.TdID == ((TagDataInfo)obj).TdID;
 		}
 
 		/// <summary>

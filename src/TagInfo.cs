@@ -81,8 +81,8 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			// Equality is by TagID only; a non-TagInfo argument throws instead of returning false.
-			return this.TagID == ((TagInfo)obj).TagID;
+			// Equality is by TagID only; null or another type is not equal.
+			return (obj is TagInfo) && this.TagID == ((TagInfo)obj).TagID;
 		}
 
 		/// <summary>

@@ -452,9 +452,9 @@ namespace PSP_SAVEDATA_BANK
         // 指定したセーブデータが非表示対象化の判定
         public bool IsMatchExceptedSaveData(SaveData sd)
         {
-            // Example: limitSize 10 hides sizes of 10485760 and up. The product is int, so it
-            // stays in range only for limits up to 2047.
-            if ((limitSize > 0) && (sd.Size >= (limitSize * 1048576)))
+            // Example: limitSize 10 hides sizes of 10485760 and up. The product is long, so any
+            // limit stays in range.
+            if ((limitSize > 0) && (sd.Size >= (limitSize * 1048576L)))
             {
                 return true;
             }

@@ -299,7 +299,7 @@ namespace PSP_SAVEDATA_BANK
 				XmlSerializer serializer = new XmlSerializer(dataType);
 				try
 				{
-					using(FileStream fs = new FileStream(configFile, FileMode.Open))
+					using(FileStream fs = new FileStream(configFile, FileMode.Open, FileAccess.Read))
 					{
 						return serializer.Deserialize(fs);
 					}

@@ -174,8 +174,8 @@ namespace PSP_SAVEDATA_BANK {
 		/// </summary>
 		/// <param name="obj">比較</param>
 		public override bool Equals(object obj) {
-			// Equality is by VerID only; a non-VersionInfo argument throws on the cast.
-			return this.VerID == ((VersionInfo)obj).VerID;
+			// Equality is by VerID only; null or another type is not equal.
+			return (obj is VersionInfo) && this.VerID == ((VersionInfo)obj).VerID;
 		}
 
 		/// <summary>

@@ -110,6 +110,11 @@ namespace PSP_SAVEDATA_BANK.Tests
 						new[] { Version(form, A0imp), Version(form, B0v1) }, export + Path.DirectorySeparatorChar));
 					Assert.Equal(new[] { A0, B0 }, Directory.GetDirectories(export).Select(Path.GetFileName).OrderBy(n => n));
 					Assert.Equal(Recent, File.GetLastWriteTime(Path.Combine(export, A0, "PARAM.SFO")));
+
+					// A version whose bank folder was removed by hand fails to copy, and says so.
+					Directory.Delete(sb.Folder(A1v1), true);
+					Assert.Equal(new[] { Msg("OneSdCopyErrorMsg") }, Ui.Answer(DialogResult.OK, () => Assert.False((bool)Ui.Call(form,
+						"CopySaveDataToFolder", new[] { Version(form, A1v1) }, export + Path.DirectorySeparatorChar))));
 				});
 			}
 		}
@@ -307,12 +312,20 @@ namespace PSP_SAVEDATA_BANK.Tests
 					Crash(form);
 					sb.Backup(form);
 					Ui.Call(form, "treeView_AfterLabelEdit", Tree(form), new NodeLabelEditEventArgs(Tree(form).SelectedNode, "Renamed"));
+					ListView games = List(form, "gameListView");
+					Select(games, games.Items[1]);
+					Ui.Dialog<GamePropertiesForm>(() => Ui.Click(form, "pGameTSMenuItem_Click"), d =>
+					{
+						Ui.Get<ListView>(d, "cgListView").Items[0].Checked = false;
+						Ui.Click(d, "okButton_Click");
+					});
 				});
-				Assert.Equal(2, Directory.GetFiles(Application.StartupPath, "diff_data_*").Length);
+				Assert.Equal(3, Directory.GetFiles(Application.StartupPath, "diff_data_*").Length);
 				sb.Run(form =>
 				{
 					Assert.Equal(new[] { Msg("ExistDiffGramMsg") }, sb.StartTexts);
 					Assert.Equal("Renamed (3)", Node(form, "backupNode", "allBackupNode").FirstNode.Text);
+					Assert.Equal(2, Sdm(form).GetCountUnsetCg());
 					Assert.Equal(Version(form, Key(B0, Feb1)).VerID, Sdm(form).GetSaveDataInfoByFolderName(B0).CurVerID);
 					Assert.Empty(Directory.GetFiles(Application.StartupPath, "diff_data_*"));
 				});

@@ -44,7 +44,7 @@ namespace PSP_SAVEDATA_BANK.Tests
 				sb.Run(form =>
 				{
 					Assert.Equal(Sorted(A0v1, A1v1, B0v1), Search(form, SearchDateType.Term, Jan1.Date, new DateTime(2024, 1, 15)));
-					Assert.Equal(Sorted(A0v1), Search(form, SearchDateType.Before, Jan2.Date));
+					Assert.Equal(Sorted(A0v1, A1v1), Search(form, SearchDateType.Before, Jan2.Date));
 					Assert.Equal(Sorted(B0v1, A0v2, A0imp), Search(form, SearchDateType.After, Jan3.Date));
 					Assert.Equal(Sorted(A0imp), Search(form, SearchDateType.Recent, days: 7));
 
@@ -101,6 +101,8 @@ namespace PSP_SAVEDATA_BANK.Tests
 					Assert.Equal(Sorted(A0imp), Search(form, word: "imp", fields: "desc"));
 					Assert.Equal(Sorted(A1v1), Search(form, word: "note", fields: "memo"));
 					Assert.Equal(Sorted(A1v1, A0imp), Search(form, word: "note imp", fields: "desc memo"));
+					Assert.Empty(Search(form, word: "note", fields: "desc"));
+					Assert.Equal(Sorted(A0imp), Search(form, word: "imp  ", fields: "desc"));
 				});
 			}
 		}
