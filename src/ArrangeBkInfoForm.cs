@@ -290,7 +290,7 @@ namespace PSP_SAVEDATA_BANK
 		/// <param name="e"></param>
 		private void helpButton_Click(object sender, EventArgs e)
 		{
-			Utils.ShowHelp(this, 86);
+			Utils.ShowHelp(this, HelpTopicID.HLP_IDH_ARRANGE_BK_VIEW);
 		}
 
 		/// <summary>

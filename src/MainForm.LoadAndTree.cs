@@ -482,12 +482,12 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		private void SetTreeNode()
 		{
-			// Integer tags mark the fixed nodes: 0 for all, 1 for unset category, 2 for search.
+			// NodeInfo values, as Int32 tags, mark the fixed nodes: all, unset category and search.
 			// Class-typed tags mark data nodes, and a null tag clears the views in
 			// treeView_AfterSelect.
-			treeView.Nodes["allNode"].Tag = 0;
+			treeView.Nodes["allNode"].Tag = (int)NodeInfo.AllBk;
 			searchNode = treeView.Nodes["searchNode"];
-			searchNode.Tag = 2;
+			searchNode.Tag = (int)NodeInfo.SearchResult;
 			// The search node is removed rather than hidden. A saved selection key pointing into
 			// it then resolves to null and is skipped.
 			if (!userdata.SearchOption.DoSearch)
@@ -595,7 +595,7 @@ namespace PSP_SAVEDATA_BANK
 			{
 				// The unset-category node has no Name set here; it keeps the designer name
 				// "unsetCategoryNode", which RefreshCategoryNode relies on to pass null.
-				node.Tag = 1;
+				node.Tag = (int)NodeInfo.UnsetCategory;
 				node.ContextMenuStrip = cMenuForCgNode;
 				int ccount = sdm.GetCountUnsetCg();
 				node.Text = string.Format("{0} ({1})", Utils.MsgRM.GetString("CgNodeName"), ccount);

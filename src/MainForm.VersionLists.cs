@@ -383,12 +383,12 @@ namespace PSP_SAVEDATA_BANK
 
 		private void helpTSButton_Click(object sender, EventArgs e)
 		{
-			Utils.ShowHelp(this, 2);
+			Utils.ShowHelp(this, HelpTopicID.HLP_IDH_README);
 		}
 
 		private void helpSMenuItem_Click(object sender, EventArgs e)
 		{
-			Utils.ShowHelp(this, 2);
+			Utils.ShowHelp(this, HelpTopicID.HLP_IDH_README);
 		}
 
 		private void versionSMenuItem_Click(object sender, EventArgs e)

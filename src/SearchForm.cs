@@ -211,7 +211,7 @@ namespace PSP_SAVEDATA_BANK
         /// <param name="e"></param>
         private void helpButton_Click(object sender, EventArgs e)
         {
-            Utils.ShowHelp(this, 84);
+            Utils.ShowHelp(this, HelpTopicID.HLP_IDH_SEARCH_VIEW);
         }
 
         /// <summary>

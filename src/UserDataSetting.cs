@@ -413,7 +413,7 @@ namespace PSP_SAVEDATA_BANK
                 }
                 // Element 0 is the program path; only an exact, case-sensitive "-s" starts minimized,
                 // overriding the stored state.
-                if (Array.IndexOf<string>(Environment.GetCommandLineArgs(), "-s") != -1)
+                if (Array.IndexOf<string>(Environment.GetCommandLineArgs(), Program.SMALL_OPTION) != -1)
                 {// "-s"が指定された場合は最小化で起動する
                     mForm.WindowState = FormWindowState.Minimized;
                 }
