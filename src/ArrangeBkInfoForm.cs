@@ -254,31 +254,31 @@ namespace PSP_SAVEDATA_BANK
 		/// <returns>isSameパラメータに基づき baseBkInfoが targetBkInfoの中身と等しいか baseBkInfoが targetBkInfoに包含されているか</returns>
 		private bool CompareBkInfoContents(BackupInfo baseBkInfo, BackupInfo targetBkInfo, bool isSame)
 		{
-			ArrayList baseBkIDList = _sdm.GetVerIdListByBkID(baseBkInfo.BkID);
-			ArrayList targetBkIDList = _sdm.GetVerIdListByBkID(targetBkInfo.BkID);
+			ArrayList baseVerIDList = _sdm.GetVerIdListByBkID(baseBkInfo.BkID);
+			ArrayList targetVerIDList = _sdm.GetVerIdListByBkID(targetBkInfo.BkID);
 			// The base may never have more versions than the target. For isSame the counts must
 			// also match, so {1,2} against {2,1} is equal. {1,2} against {1,2,3} is contained but
 			// not equal.
-			if (baseBkIDList.Count <= targetBkIDList.Count)
+			if (baseVerIDList.Count <= targetVerIDList.Count)
 			{
 				if (isSame)
 				{
-					//BkIDの数が違うとダメなので BkIDが等しいか比較して違うならfalse
-					if (baseBkIDList.Count != targetBkIDList.Count)
+					//VerIDの数が違うとダメなので VerIDの数が等しいか比較して違うならfalse
+					if (baseVerIDList.Count != targetVerIDList.Count)
 					{
 						return false;
 					}
 				}
-				bool Result = true;
-				foreach (int verID in baseBkIDList)
+				bool result = true;
+				foreach (int verID in baseVerIDList)
 				{
-					if (!targetBkIDList.Contains(verID))
+					if (!targetVerIDList.Contains(verID))
 					{
 						//一つでも含まれていないファイルがあるとダメなのでfalse
-						Result = false;
+						result = false;
 					}
 				}
-				return Result;
+				return result;
 			}
 			return false;
 		}

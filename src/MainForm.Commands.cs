@@ -252,12 +252,12 @@ namespace PSP_SAVEDATA_BANK
         }
 
         // ノードの可視性維持によるセレクト
-        if (tmpNode == treeView.Nodes["categoryNode"].Nodes["unsetCategoryNode"] && isAdded) {
-          tmpNode = null;
+        if (dragStartNode == treeView.Nodes["categoryNode"].Nodes["unsetCategoryNode"] && isAdded) {
+          dragStartNode = null;
           treeView.SelectedNode = treeView.Nodes["categoryNode"].Nodes["unsetCategoryNode"];
-        } else if (tmpNode != null) {
-          treeView.SelectedNode = tmpNode;
-          tmpNode = null;
+        } else if (dragStartNode != null) {
+          treeView.SelectedNode = dragStartNode;
+          dragStartNode = null;
         }
      } else if (e.Data.GetDataPresent(typeof(VersionInfo[]))) {
         bool isAdded = false;
@@ -288,12 +288,12 @@ namespace PSP_SAVEDATA_BANK
 
         // Same restore logic for tags, except that the search result node is the one reselected
         // after a change.
-        if (tmpNode == searchNode && isAdded) {
-          tmpNode = null;
+        if (dragStartNode == searchNode && isAdded) {
+          dragStartNode = null;
           treeView.SelectedNode = searchNode;
-        } else if (tmpNode != null) {
-          treeView.SelectedNode = tmpNode;
-          tmpNode = null;
+        } else if (dragStartNode != null) {
+          treeView.SelectedNode = dragStartNode;
+          dragStartNode = null;
         }
       }
     }
@@ -304,7 +304,7 @@ namespace PSP_SAVEDATA_BANK
         TreeNode nodeAtPos = treeView.GetNodeAt(treeView.PointToClient(new Point(e.X, e.Y)));
         if (nodeAtPos != null) {
           // Selecting the node under the cursor gives hover feedback. It also fires AfterSelect,
-          // which refilters the lists while dragging, so the original node is kept in tmpNode.
+          // which refilters the lists while dragging, so the original node is kept in dragStartNode.
           treeView.SelectedNode = nodeAtPos;
         }
       } else {
@@ -315,7 +315,7 @@ namespace PSP_SAVEDATA_BANK
     private void treeView_DragEnter(object sender, DragEventArgs e)
     {
       // Remembered so DragDrop and DragLeave can restore the selection that DragOver changes.
-      tmpNode = treeView.SelectedNode;
+      dragStartNode = treeView.SelectedNode;
 
       if (e.Data.GetDataPresent(typeof(GameInfo))) {
         e.Effect = DragDropEffects.Copy;
@@ -332,8 +332,8 @@ namespace PSP_SAVEDATA_BANK
     private void treeView_DragLeave(object sender, EventArgs e)
     {
       // A cancelled or left drag restores the selection from before it started.
-      treeView.SelectedNode = tmpNode;
-      tmpNode = null;
+      treeView.SelectedNode = dragStartNode;
+      dragStartNode = null;
     }
 
     private void ReSetPspListView()
@@ -838,7 +838,7 @@ namespace PSP_SAVEDATA_BANK
     {
       if (WindowState != FormWindowState.Minimized) {
         // 通常・最大化時の状態を保存（最小化時は保存しない）
-        windowState = WindowState;
+        restoreWindowState = WindowState;
       } else {
         // 最小化復帰時の分割基準に現状を反映
         // まとめてなのは各Panel1CollapsedによりSplitterMovedイベントが発生しない場合があったから
@@ -907,11 +907,11 @@ namespace PSP_SAVEDATA_BANK
         // The taskbar entry is shown again, since Deactivate may have hidden the window.
         base.ShowInTaskbar = true;
         this.Show();
-        // windowState holds the last normal or maximized state, recorded by Resize.
-        if (windowState != WindowState) {
+        // restoreWindowState holds the last normal or maximized state, recorded by Resize.
+        if (restoreWindowState != WindowState) {
           // 通常・最大化時の状態を反映
           try {
-            WindowState = windowState;
+            WindowState = restoreWindowState;
 
             // 最小化復帰時の分割基準を反映
             splitContainer1.SplitterDistance = (int)(splitContainer1.Size.Width * vSplitterDistanceRatio);

@@ -193,7 +193,7 @@ namespace PSP_SAVEDATA_BANK
 				hSplitterDistanceRatio2 = userdata.HSplitterDistanceRatio2;
 				// A minimized state is never restored, so the window cannot reopen as minimized;
 				// the field keeps the previous value in that case.
-				if (userdata.MainFormWState != FormWindowState.Minimized) windowState = userdata.MainFormWState;
+				if (userdata.MainFormWState != FormWindowState.Minimized) restoreWindowState = userdata.MainFormWState;
 				userdata.RestoreFormProperties(this);
 				// A minimized form has no usable client size, so splitter distances are applied
 				// only when it is not minimized. The stored ratios stay in the fields until the
@@ -222,7 +222,7 @@ namespace PSP_SAVEDATA_BANK
 			else
 			{
 				userdata = new UserDataSetting();
-				windowState = userdata.MainFormWState;
+				restoreWindowState = userdata.MainFormWState;
 				// With no saved settings, the ratios are taken from the designer layout, both in the
 				// fields and in userdata, so a later save or restore while minimized still has valid
 				// values.
@@ -891,9 +891,9 @@ namespace PSP_SAVEDATA_BANK
 
 		private void treeView_AfterSelect(object sender, TreeViewEventArgs e)
 		{
-			// tmpNode being set suppresses reloading the lists during selection changes made in
+			// dragStartNode being set suppresses reloading the lists during selection changes made in
 			// code.
-			if (tmpNode == null)
+			if (dragStartNode == null)
 			{
 				if (treeView.SelectedNode == null || treeView.SelectedNode.Tag == null)
 				{

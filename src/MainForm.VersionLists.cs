@@ -527,14 +527,14 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		private void ArrangeBkNode()
 		{
-			ArrangeBkInfoForm ssForm = new ArrangeBkInfoForm();
-			ssForm.Userdata = userdata;
-			ssForm.Sdm = sdm;
-			if (ssForm.ShowDialog() == DialogResult.OK)
+			ArrangeBkInfoForm arrangeForm = new ArrangeBkInfoForm();
+			arrangeForm.Userdata = userdata;
+			arrangeForm.Sdm = sdm;
+			if (arrangeForm.ShowDialog() == DialogResult.OK)
 			{
 				this.Cursor = Cursors.WaitCursor;
-				TreeNode tbRemoveNode = null;
-				if (ssForm.IsUpdated)
+				TreeNode parentNode = null;
+				if (arrangeForm.IsUpdated)
 				{
 					// If the selected node is a backup about to be removed, its parent is selected
 					// first, so the selection never points at a deleted node.
@@ -544,20 +544,20 @@ namespace PSP_SAVEDATA_BANK
 						if (t == typeof(BackupInfo))
 						{
 							BackupInfo bi = (BackupInfo)(treeView.SelectedNode.Tag);
-							if (ssForm.BkIDList.Contains(bi.BkID))
+							if (arrangeForm.BkIDList.Contains(bi.BkID))
 							{
 								//選択ノードが削除されるノードの場合
-								tbRemoveNode = treeView.SelectedNode.Parent;
+								parentNode = treeView.SelectedNode.Parent;
 							}
 						}
 					}
-					if (tbRemoveNode != null)
+					if (parentNode != null)
 					{
-						treeView.SelectedNode = tbRemoveNode;
+						treeView.SelectedNode = parentNode;
 					}
 					// Every tree node is removed and every row deleted before the single
 					// AcceptChanges after the loop.
-					foreach (BackupInfo bi in ssForm.BkInfoList)
+					foreach (BackupInfo bi in arrangeForm.BkInfoList)
 					{
 						//TreeNode からノードを削除
 						DeleteBackupNode(bi.BkID);
@@ -571,7 +571,7 @@ namespace PSP_SAVEDATA_BANK
 				}
 				this.Cursor = this.DefaultCursor;
 			}
-			ssForm.Dispose();
+			arrangeForm.Dispose();
 		}
 
 		private void arrangeBkInfoTSMenuItem_Click(object sender, EventArgs e)
@@ -602,17 +602,17 @@ namespace PSP_SAVEDATA_BANK
 			if (pspListView.SelectedItems.Count == 1)
 			{
 				SaveData sd = (SaveData)(pspListView.SelectedItems[0].Tag);
-				ExceptedSaveDataName ex;
+				ExceptedSaveDataName newExceptedSD;
 				// Gray text marks a save already matched by an exclusion, so any other colour
 				// means register. Registration uses the exact folder ID as a full match. If an
 				// equal entry already exists, the list is only refreshed.
 				if (pspListView.SelectedItems[0].ForeColor != System.Drawing.Color.Gray)
 				{
 					//除外登録処理
-					ex = new ExceptedSaveDataName(sd.SaveDataIDstr, MatchPattern.FullMatch);
-					if (userdata.IsExist(ex) == false)
+					newExceptedSD = new ExceptedSaveDataName(sd.SaveDataIDstr, MatchPattern.FullMatch);
+					if (userdata.IsExist(newExceptedSD) == false)
 					{
-						userdata.ExceptedSaveData.Add(ex);
+						userdata.ExceptedSaveData.Add(newExceptedSD);
 						ReSetPspListView();
 					}
 					else

@@ -208,10 +208,9 @@ namespace PSP_SAVEDATA_BANK
 		private SaveDataFactory sdFactory;
 
 		/// <summary>
-		/// This field differs from the inherited WindowState property only by letter case, so the
-		/// two are easy to mix up when editing.
+		/// The last normal or maximized state, which a restore from the tray brings back.
 		/// </summary>
-		private System.Windows.Forms.FormWindowState windowState;		// ウィンドウステート
+		private System.Windows.Forms.FormWindowState restoreWindowState;		// ウィンドウステート
 		/// <summary>
 		/// Kept as a fraction of the container size rather than in pixels, so it still applies
 		/// after the window is resized. For example, 0.25 on an 800 px container gives a 200 px
@@ -239,8 +238,8 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		private int pspListView_sorting_column;
 
-		// メニューから呼び出されたタグ・CGフォルダーを拡張するために利用するノード
-		private TreeNode tmpNode;
+		// タグ・CGフォルダーへのドラッグ中、ドラッグ開始時に選択されていたノード
+		private TreeNode dragStartNode;
 
 		// 検索された現在のノード（最後に検索にヒットしたノード）
 		private TreeNode searchNode;

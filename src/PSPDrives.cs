@@ -89,10 +89,10 @@ namespace PSP_SAVEDATA_BANK
 		{
 			bool flag_found_newdrive = false;
 
-			System.IO.DriveInfo[] alldrivles = System.IO.DriveInfo.GetDrives();
+			System.IO.DriveInfo[] alldrives = System.IO.DriveInfo.GetDrives();
             try
             {
-                foreach (System.IO.DriveInfo nowdrive in alldrivles)
+                foreach (System.IO.DriveInfo nowdrive in alldrives)
                 {
                     // Keyed by drive name, so a drive already listed is never added twice and does
                     // not count as new.

@@ -16,7 +16,7 @@ namespace PSP_SAVEDATA_BANK
 		private Label label;
 		private ProgressBar progressBar;
 		private BackgroundWorker backgroundWorker;
-		private BGWorkerBase bGWorkObj;
+		private BGWorkerBase bgWorkObj;
 
 		/// <summary>
 		/// 使用中のリソースをすべてクリーンアップします。
@@ -85,15 +85,15 @@ namespace PSP_SAVEDATA_BANK
 		/// </summary>
 		public BGWorkerBase BGWorkObj
 		{
-			get { return bGWorkObj; }
+			get { return bgWorkObj; }
 			set
 			{
-				bGWorkObj = value;
+				bgWorkObj = value;
 				// Wires the worker and bar into the job and shows its message. It must be set
 				// before Shown, which starts the worker.
-				bGWorkObj.Worker = backgroundWorker;
-				bGWorkObj.PBar = this.progressBar;
-				label.Text = bGWorkObj.Message;
+				bgWorkObj.Worker = backgroundWorker;
+				bgWorkObj.PBar = this.progressBar;
+				label.Text = bgWorkObj.Message;
 			}
 		}
 
@@ -149,7 +149,7 @@ namespace PSP_SAVEDATA_BANK
 			{
 				// Exceptions are logged, not rethrown, and the job ends as failed, so the dialog
 				// closes with Abort.
-				bGWorkObj.DoWork(sender, e);
+				bgWorkObj.DoWork(sender, e);
 			}
 			catch (Exception oe)
 			{
@@ -162,7 +162,7 @@ namespace PSP_SAVEDATA_BANK
 		{
 			try
 			{
-				bGWorkObj.ProgressChanged(sender, e);
+				bgWorkObj.ProgressChanged(sender, e);
 			}
 			catch (Exception oe)
 			{
@@ -173,7 +173,7 @@ namespace PSP_SAVEDATA_BANK
 		private void backgroundWorker_RunWorkerCompleted(object sender,
 			RunWorkerCompletedEventArgs e)
 		{
-			bGWorkObj.RunWorkerCompleted(sender, e);
+			bgWorkObj.RunWorkerCompleted(sender, e);
 			// The job must leave a bool in e.Result. true closes with OK and false with Abort.
 			if ((bool)e.Result)
 			{
@@ -192,7 +192,7 @@ namespace PSP_SAVEDATA_BANK
 			if (Owner != null)
 			{
 				Hide();
-				bGWorkObj.FormClosed(this, Owner);
+				bgWorkObj.FormClosed(this, Owner);
 			}
 		}
 	}

@@ -80,7 +80,7 @@ namespace PSP_SAVEDATA_BANK
                         if (progress.ShowDialog() != DialogResult.OK)
                         {
                             progress.Dispose();
-                            this.sdm.DataS.RejectChanges();
+                            this.sdm.DataSet.RejectChanges();
                             throw new ApplicationException("File Copy Error");
                         }
                         else
@@ -94,14 +94,14 @@ namespace PSP_SAVEDATA_BANK
                     {
                         // When nothing new was found the backup record is dropped and null is
                         // returned instead of an empty backup.
-                        this.sdm.DataS.RejectChanges();
+                        this.sdm.DataSet.RejectChanges();
                         return null;
                     }
                 }
                 catch(Exception ex)
                 {
                     Utils.OutputExceptionLog(ex);
-                    this.sdm.DataS.RejectChanges();
+                    this.sdm.DataSet.RejectChanges();
                     // All failures, including the copy error thrown above, are logged and reported
                     // as this one message.
                     throw new ApplicationException("Unknown Error");
@@ -212,7 +212,7 @@ namespace PSP_SAVEDATA_BANK
 
             // Each version record must match exactly one PARAM.SFO folder under the data root;
             // matched paths are removed so leftovers are unrecorded folders.
-            foreach (DataRow dr in this.sdm.DataS.Tables["T_VersionInfo"].Rows)
+            foreach (DataRow dr in this.sdm.DataSet.Tables["T_VersionInfo"].Rows)
             {
                 VersionInfo ver = new VersionInfo(dr);
                 String path = NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder());
@@ -254,7 +254,7 @@ namespace PSP_SAVEDATA_BANK
                 pathList.Add(NormalizePath(fi.DirectoryName));
             }
 
-            foreach (DataRow dr in this.sdm.DataS.Tables["T_VersionInfo"].Rows)
+            foreach (DataRow dr in this.sdm.DataSet.Tables["T_VersionInfo"].Rows)
             {
                 VersionInfo ver = new VersionInfo(dr);
                 String path = NormalizePath(this.userdata.DataRoot + "\\" + ver.GetDataFolder());

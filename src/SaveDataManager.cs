@@ -30,7 +30,7 @@ public class SaveDataManager {
     /// Exposes the root DataSet itself, so callers can change rows without going through this
     /// class.
     /// </summary>
-    public DataSet DataS { get { return dataSet;} }
+    public DataSet DataSet { get { return dataSet;} }
     public DataView GameView { get { return gameView;} }
     /// <summary>
     /// Resets the game view to the filter chosen by the last ResetViewFilter* call, dropping any
@@ -150,14 +150,14 @@ public class SaveDataManager {
         verView = vManager.CreateDataView(dataSet.Tables["T_VersionInfo"]);
 
         // ==== Event Handler
-        dataSet.Tables["T_VersionInfo"].RowDeleting += new DataRowChangeEventHandler(VersioInfo_RowDeleting);
+        dataSet.Tables["T_VersionInfo"].RowDeleting += new DataRowChangeEventHandler(VersionInfo_RowDeleting);
     }
 
     /// <summary>
     /// Runs before a version row is removed. It moves the version's files to the recycle bin and,
     /// if the version was current, points the save data at the next candidate.
     /// </summary>
-    protected void VersioInfo_RowDeleting(Object sender, DataRowChangeEventArgs e) {
+    protected void VersionInfo_RowDeleting(Object sender, DataRowChangeEventArgs e) {
         VersionInfo verInfo = new VersionInfo(e.Row);
         // A version with no parent save data has no folder to remove and no save data to update.
         if (verInfo.SaveData == null) { return; }
@@ -892,7 +892,7 @@ public class SaveDataManager {
 
     /// <summary>
     /// Deletes every version of the same save data except the one given. Each delete fires
-    /// VersioInfo_RowDeleting, which removes its folder.
+    /// VersionInfo_RowDeleting, which removes its folder.
     /// </summary>
     public bool DeleteOtherVersionInfoes(VersionInfo verInfo) {
 
