@@ -52,7 +52,7 @@ namespace PSP_SAVEDATA_BANK
         TagInfo tagInfo = (TagInfo)treeView.SelectedNode.Tag;
         sdm.ResetViewFilterByTagID(tagInfo.TagID);
         ChangeEnableSelectVersion(false);
-        AddItemsToGameListView((sdm.GameView));
+        AddItemsToGameListView(sdm.GameView);
         AddItemsToSdListView(sdm.SdView);
         break;
       // 分類なしバックアップ一覧
@@ -346,8 +346,7 @@ namespace PSP_SAVEDATA_BANK
         // Drive items are roots such as "E:\", so appending the path without a separator gives
         // "E:\PSP\SAVEDATA".
         string saveDir = driveSComboBox.SelectedItem + "PSP\\SAVEDATA";
-        ArrayList arrayList = sdFactory.GetSaveDataList(saveDir, true);
-        AddItemsToListView(pspListView, arrayList);
+        AddItemsToListView(pspListView, sdFactory.GetSaveDataList(saveDir, true));
       }
 
       Cursor.Current = Cursors.Default;
@@ -926,12 +925,10 @@ namespace PSP_SAVEDATA_BANK
             userdata.HSplitterDistanceRatio1 = (double)splitContainer2.SplitterDistance / splitContainer2.Size.Height;
             userdata.HSplitterDistanceRatio2 = (double)splitContainer3.SplitterDistance / splitContainer3.Size.Height;
           } catch (Exception ex) {
-            string logFunctionName = "debug";
-            string logDescription = "window state change error!";
-            string[] otherInfo = new string[] { "vSplitterDistanceRatio=" + vSplitterDistanceRatio,
-                                                "hSplitterDistanceRatio1=" + hSplitterDistanceRatio1,
-                                                "hSplitterDistanceRatio2=" + hSplitterDistanceRatio2 };
-            Utils.OutputLog(logFunctionName, logDescription, otherInfo);
+            Utils.OutputLog("debug", "window state change error!",
+                            "vSplitterDistanceRatio=" + vSplitterDistanceRatio,
+                            "hSplitterDistanceRatio1=" + hSplitterDistanceRatio1,
+                            "hSplitterDistanceRatio2=" + hSplitterDistanceRatio2);
 
             Utils.OutputExceptionLog(ex);
           }
@@ -990,10 +987,8 @@ namespace PSP_SAVEDATA_BANK
     private void topCgTSMenuItem_Click(object sender, EventArgs e)
     {
       TreeNode node = (TreeNode)this.cMenuForCgNode.Tag;
-      int toIndex = node.Index; 
-
       // Index 1 is the top movable place, under unset category.
-      if (toIndex != 1) {
+      if (node.Index != 1) {
         MoveNode(node, 1);
       }
     }
@@ -1001,29 +996,23 @@ namespace PSP_SAVEDATA_BANK
     private void upCgTSMenuItem_Click(object sender, EventArgs e)
     {
       TreeNode node = (TreeNode)this.cMenuForCgNode.Tag;
-      int toIndex = node.Index;
-
-      if (toIndex != 1) {
-        MoveNode(node, toIndex - 1);
+      if (node.Index != 1) {
+        MoveNode(node, node.Index - 1);
       }
     }
 
     private void downCgTSMenuItem_Click(object sender, EventArgs e)
     {
       TreeNode node = (TreeNode)this.cMenuForCgNode.Tag;
-      int toIndex = node.Index;
-
-      if (toIndex != node.Parent.Nodes.Count - 1) {
-        MoveNode(node, toIndex + 1);
+      if (node.Index != node.Parent.Nodes.Count - 1) {
+        MoveNode(node, node.Index + 1);
       }
     }
 
     private void bottomCgTSMenuItem_Click(object sender, EventArgs e)
     {
       TreeNode node = (TreeNode)this.cMenuForCgNode.Tag;
-      int toIndex = node.Index;
-
-      if (toIndex != node.Parent.Nodes.Count - 1) {
+      if (node.Index != node.Parent.Nodes.Count - 1) {
         MoveNode(node, node.Parent.Nodes.Count - 1);
       }
     }

@@ -226,9 +226,9 @@ namespace PSP_SAVEDATA_BANK
 				// With no saved settings, the ratios are taken from the designer layout, both in the
 				// fields and in userdata, so a later save or restore while minimized still has valid
 				// values.
-				userdata.VSplitterDistanceRatio = vSplitterDistanceRatio = ((double)splitContainer1.SplitterDistance / (double)splitContainer1.Size.Width);
-				userdata.HSplitterDistanceRatio1 = hSplitterDistanceRatio1 = ((double)splitContainer2.SplitterDistance / (double)splitContainer2.Size.Height);
-				userdata.HSplitterDistanceRatio2 = hSplitterDistanceRatio2 = ((double)splitContainer3.SplitterDistance / (double)splitContainer3.Size.Height);
+				userdata.VSplitterDistanceRatio = vSplitterDistanceRatio = ((double)splitContainer1.SplitterDistance / splitContainer1.Size.Width);
+				userdata.HSplitterDistanceRatio1 = hSplitterDistanceRatio1 = ((double)splitContainer2.SplitterDistance / splitContainer2.Size.Height);
+				userdata.HSplitterDistanceRatio2 = hSplitterDistanceRatio2 = ((double)splitContainer3.SplitterDistance / splitContainer3.Size.Height);
 			}
 		}
 
@@ -265,11 +265,11 @@ namespace PSP_SAVEDATA_BANK
 			// When minimized, the current splitter distances do not reflect the layout, so the
 			// ratios loaded at startup are written back unchanged.
 			userdata.VSplitterDistanceRatio = (WindowState == FormWindowState.Minimized ?
-				vSplitterDistanceRatio : ((double)splitContainer1.SplitterDistance / (double)splitContainer1.Size.Width));
+				vSplitterDistanceRatio : ((double)splitContainer1.SplitterDistance / splitContainer1.Size.Width));
 			userdata.HSplitterDistanceRatio1 = (WindowState == FormWindowState.Minimized ?
-				hSplitterDistanceRatio1 : ((double)splitContainer2.SplitterDistance / (double)splitContainer2.Size.Height));
+				hSplitterDistanceRatio1 : ((double)splitContainer2.SplitterDistance / splitContainer2.Size.Height));
 			userdata.HSplitterDistanceRatio2 = (WindowState == FormWindowState.Minimized ?
-				hSplitterDistanceRatio2 : ((double)splitContainer3.SplitterDistance / (double)splitContainer3.Size.Height));
+				hSplitterDistanceRatio2 : ((double)splitContainer3.SplitterDistance / splitContainer3.Size.Height));
 			userdata.Psp_view = threePanelTSButton.Checked;
 			userdata.SelectedNode = GetKeyStrOfSelectedNode();
 			userdata.BackupIsExpanded = treeView.Nodes["backupNode"].IsExpanded;

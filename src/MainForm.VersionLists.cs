@@ -261,27 +261,23 @@ namespace PSP_SAVEDATA_BANK
 					// versions with the same source path make Add throw, and then no copy starts.
 					fileCopyList.Add(tmpDirPath, psDir + sd.SaveDataIDstr);
 				}
+				// Even when every save was skipped, the progress dialog still runs, with an
+				// empty list.
+				BGWorkerBase sdcBGWorker =
+					new SaveDataCopyBGWorker(Utils.MsgRM.GetString("OneSdCopyProgressMsg"),
+					fileCopyList);
+				ProgressForm pForm = new ProgressForm();
+				pForm.BGWorkObj = sdcBGWorker;
+				// Any result other than OK shows the error and returns before the card
+				// list is reloaded.
+				if (pForm.ShowDialog() != DialogResult.OK)
 				{
-					// Even when every save was skipped, the progress dialog still runs, with an
-					// empty list.
-					BGWorkerBase sdcBGWorker =
-						new SaveDataCopyBGWorker(Utils.MsgRM.GetString("OneSdCopyProgressMsg"),
-						fileCopyList);
-					{
-						ProgressForm pForm = new ProgressForm();
-						pForm.BGWorkObj = sdcBGWorker;
-						// Any result other than OK shows the error and returns before the card
-						// list is reloaded.
-						if (pForm.ShowDialog() != DialogResult.OK)
-						{
-							pForm.Dispose();
-							Utils.ShowErrorMessageRes("OneSdCopyErrorMsg");
-							return false;
-						}
-						pForm.Dispose();
-						return true;
-					}
+					pForm.Dispose();
+					Utils.ShowErrorMessageRes("OneSdCopyErrorMsg");
+					return false;
 				}
+				pForm.Dispose();
+				return true;
 			}
 			return false;
 		}
