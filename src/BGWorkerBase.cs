@@ -101,9 +101,9 @@ namespace PSP_SAVEDATA_BANK
             // One progress step per copied folder.
             this.maxProgressNum = this.folderList.Count;
 
-            foreach (String sd in this.folderList.Keys)
+            foreach (String sourceDir in this.folderList.Keys)
             {
-                Utils.CopyDirectory(sd, (String)this.folderList[sd]);
+                Utils.CopyDirectory(sourceDir, (String)this.folderList[sourceDir]);
                 this.worker.ReportProgress(1);
             }
 

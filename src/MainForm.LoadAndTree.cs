@@ -141,14 +141,14 @@ namespace PSP_SAVEDATA_BANK
 		private void ConfigureUserDataSetting()
 		{
 			// 環境設定ファイル名作成
-			string tempS = "\\pspsdb";
+			string configFileBase = "\\pspsdb";
 			// A shared config beside the executable is used if it exists. Otherwise a per-user
 			// file named after the Windows account is read and later written, so several users can
 			// share one install.
-			configFile = Application.StartupPath + tempS + ".config";
+			configFile = Application.StartupPath + configFileBase + ".config";
 			if (!File.Exists(configFile))
 			{
-				configFile = Application.StartupPath + tempS + "." + Environment.UserName + ".config";
+				configFile = Application.StartupPath + configFileBase + "." + Environment.UserName + ".config";
 			}
 			// 環境設定読み込み
 			UserDataSetting tmpUDS = null;

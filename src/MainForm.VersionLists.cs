@@ -231,9 +231,9 @@ namespace PSP_SAVEDATA_BANK
 		/// 引数のバージョン情報のセーブデータを フォルダにコピーするメソッド
 		/// </summary>
 		/// <param name="verList">コピーするバージョン情報のリストObject</param>
-		/// <param name="psDir">コピー先フォルダ（区切り文字で終わる）</param>
+		/// <param name="destDir">コピー先フォルダ（区切り文字で終わる）</param>
 		/// <returns>コピーしたかどうか</returns>
-		private bool CopySaveDataToFolder(VersionInfo[] verList, string psDir)
+		private bool CopySaveDataToFolder(VersionInfo[] verList, string destDir)
 		{
 			// An empty list copies nothing and shows no dialog.
 			if (verList.Length > 0)
@@ -244,7 +244,7 @@ namespace PSP_SAVEDATA_BANK
 					SaveData sd = new SaveData(vi);
 					// Confirmation is asked only when a folder of that name already exists on the
 					// card. Answering No skips just this save, and the loop goes on with the rest.
-					if (System.IO.Directory.Exists(psDir + vi.SaveData.FolderName))
+					if (System.IO.Directory.Exists(destDir + vi.SaveData.FolderName))
 					{
 						if (Utils.ShowFormattedConfirmMessage(
 							"OneSdOverWriteConfirmMsg", sd.Title) == DialogResult.No)
@@ -255,11 +255,11 @@ namespace PSP_SAVEDATA_BANK
 					// Saves taken from the card are stored under "backup" and imported ones under
 					// "import", so the source is DataRoot + "\backup\" + DataPathSubStr or
 					// DataRoot + "\import\" + DataPathSubStr.
-					string tmpDirPath = userdata.DataRoot +
+					string sourceDirPath = userdata.DataRoot +
 						(sd.FromPSP ? @"\backup\" : @"\import\") + sd.DataPathSubStr;
 					// Keys are source folders, so the list is held in source-path order. Two
 					// versions with the same source path make Add throw, and then no copy starts.
-					fileCopyList.Add(tmpDirPath, psDir + sd.SaveDataIDstr);
+					fileCopyList.Add(sourceDirPath, destDir + sd.SaveDataIDstr);
 				}
 				// Even when every save was skipped, the progress dialog still runs, with an
 				// empty list.
